@@ -1,0 +1,19 @@
+using System;
+
+namespace LorvonorCore
+{
+	/// <summary>
+	/// Flags: each Writable bit only has meaning together with its Supported bit.
+	/// </summary>
+	[Flags]
+	public enum LorvonorIpConfigCapabilities
+	{
+		None = 0,
+		ManualIpConfigSupported = 1 << 0,
+		ManualIpConfigWritableInAuto = 1 << 1,
+		DhcpSupported = 1 << 2,
+		DhcpWritable = 1 << 3,
+		AcdSupported = 1 << 4,
+		AcdWritable = 1 << 5
+	}
+}

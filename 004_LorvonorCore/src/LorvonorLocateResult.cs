@@ -1,0 +1,8 @@
+namespace LorvonorCore
+{
+	public enum LorvonorLocateResult
+	{
+		Successful,
+		Failed
+	}
+}

@@ -1,0 +1,15 @@
+namespace LorvonorCore
+{
+	/// <summary>
+	/// SuccessfulLostConnection means the write succeeded but the connection dropped, for example
+	/// after the address changed.
+	/// </summary>
+	public enum LorvonorWriteResult
+	{
+		NoChanges,
+		Successful,
+		SuccessfulLostConnection,
+		StateConflict,
+		Failed,
+	}
+}
