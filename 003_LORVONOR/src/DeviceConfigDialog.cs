@@ -82,10 +82,10 @@ namespace LORVONOR
 			// The general tab is shown when the tag is writable or a config change is pending.
 			// With only a pending change, the tab shows just the message and the tag panel is
 			// hidden.
-			if (((device.Data.GenericCapabilities & LorvonorDeviceGenericCapabilitiesFlags.TagWrite) != 0) ||
+			if (((device.Data.GenericCapabilities & LorvonorGenericCapabilities.TagWritable) != 0) ||
 				(device.Data.ConfigChangePending))
 			{
-				if ((device.Data.GenericCapabilities & LorvonorDeviceGenericCapabilitiesFlags.TagWrite) != 0)
+				if ((device.Data.GenericCapabilities & LorvonorGenericCapabilities.TagWritable) != 0)
 				{
 					this.textboxTag.Text = device.Data.Tag;
 				}
@@ -110,10 +110,10 @@ namespace LORVONOR
 
 			// The DNS tab is hidden only when neither name servers nor hostname can be written.
 			// Otherwise each panel is hidden on its own.
-			if (((device.Data.IpCapabilities & LorvonorDeviceIpCapabilitiesFlags.NameServerWrite) != 0) ||
-				((device.Data.IpCapabilities & LorvonorDeviceIpCapabilitiesFlags.HostnameWrite) != 0))
+			if (((device.Data.IpCapabilities & LorvonorIpCapabilities.DnsWritable) != 0) ||
+				((device.Data.IpCapabilities & LorvonorIpCapabilities.HostnameWritable) != 0))
 			{
-				if ((device.Data.IpCapabilities & LorvonorDeviceIpCapabilitiesFlags.NameServerWrite) != 0)
+				if ((device.Data.IpCapabilities & LorvonorIpCapabilities.DnsWritable) != 0)
 				{
 					this.textboxDnsServer1Conf.Text = device.Data.NameServer1.ToString();
 					this.textboxDnsServer2Conf.Text = device.Data.NameServer2.ToString();
@@ -130,7 +130,7 @@ namespace LORVONOR
 					this.panelDnsDefaultDomain.Visible = false;
 				}
 
-				if ((device.Data.IpCapabilities & LorvonorDeviceIpCapabilitiesFlags.HostnameWrite) != 0)
+				if ((device.Data.IpCapabilities & LorvonorIpCapabilities.HostnameWritable) != 0)
 				{
 					this.textboxDnsHostnameConf.Text = device.Data.Hostname;
 					this.textboxDnsHostnameAct.Text = device.Data.HostnameAct;
@@ -203,13 +203,13 @@ namespace LORVONOR
 					// link used for the write. A disabled combo also makes buttonOk_Click leave
 					// IfUp out of the written data.
 					view.comboboxInterfaceStatus.Enabled = (
-						((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetInterfaceCapabilitiesFlags.InterfaceUpWrite) != 0) &&
+						((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetCapabilities.InterfaceCanBeTurnedOff) != 0) &&
 						(i != selectedInterfaceIndex)
 						);
-					if (((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetInterfaceCapabilitiesFlags.AutoNegWrite) != 0) ||
-						((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetInterfaceCapabilitiesFlags.SpeedWrite) != 0))
+					if (((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetCapabilities.AutoNegotiationWritable) != 0) ||
+						((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetCapabilities.EthernetParamsWriteable) != 0))
 					{
-						if ((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetInterfaceCapabilitiesFlags.AutoNegWrite) != 0)
+						if ((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetCapabilities.AutoNegotiationWritable) != 0)
 						{
 							view.radiobuttongroupAutonegotiation.Items.Add(new RadioButtonGroupItem(MainForm.ResourceStrings.GetString("Lorvonor.Values.AutoNegotiation.Enabled"), true, device.Data.EthernetInterfaces[i].AutoNegEnabled, (object)null, (string)null, false));
 							view.radiobuttongroupAutonegotiation.Items.Add(new RadioButtonGroupItem(MainForm.ResourceStrings.GetString("Lorvonor.Values.AutoNegotiation.Disabled"), true, !device.Data.EthernetInterfaces[i].AutoNegEnabled, (object)null, (string)null, false));
@@ -217,8 +217,8 @@ namespace LORVONOR
 							// The handler is wired only when speed is writable without
 							// restriction. Otherwise auto-negotiation never locks the speed and
 							// duplex combos.
-							if (((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetInterfaceCapabilitiesFlags.SpeedWrite) != 0) &&
-								((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetInterfaceCapabilitiesFlags.SpeedRestrictWrite) == 0))
+							if (((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetCapabilities.EthernetParamsWriteable) != 0) &&
+								((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetCapabilities.EthernetParamsWriteableWhileAutoNeg) == 0))
 							{
 								// The handler finds its view through Tag, so Tag must be set
 								// before the handler is attached or called.
@@ -235,7 +235,7 @@ namespace LORVONOR
 							view.radiobuttongroupAutonegotiation.Visible = false;
 						}
 
-						if ((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetInterfaceCapabilitiesFlags.SpeedWrite) != 0)
+						if ((device.Data.EthernetInterfaces[i].EthernetCapabilities & LorvonorEthernetCapabilities.EthernetParamsWriteable) != 0)
 						{
 							// initialize speed selection
 							SpeedCombobBoxItem selectedSpeedItem = null;
@@ -286,15 +286,15 @@ namespace LORVONOR
 						{
 							DeviceConfigIpConfigTab innerView = new DeviceConfigIpConfigTab();
 
-							if ((device.Data.EthernetInterfaces[i].IpConfigurations[j].IpConfigCapabilities & LorvonorIpConfigurationCapabilitiesFlags.Dhcp) != 0)
+							if ((device.Data.EthernetInterfaces[i].IpConfigurations[j].IpConfigCapabilities & LorvonorIpConfigCapabilities.DhcpWritable) != 0)
 							{
 								innerView.radiobuttongroupDhcp.Items.Add(new RadioButtonGroupItem(MainForm.ResourceStrings.GetString("Lorvonor.Values.Dhcp.Enabled"), true, device.Data.EthernetInterfaces[i].IpConfigurations[j].Dhcp, (object)null, (string)null, false));
 								innerView.radiobuttongroupDhcp.Items.Add(new RadioButtonGroupItem(MainForm.ResourceStrings.GetString("Lorvonor.Values.Dhcp.Disabled"), true, !device.Data.EthernetInterfaces[i].IpConfigurations[j].Dhcp, (object)null, (string)null, false));
 
 								// As with auto-negotiation, DHCP locks the address fields only
 								// when the address is writable without restriction.
-								if (((device.Data.EthernetInterfaces[i].IpConfigurations[j].IpConfigCapabilities & LorvonorIpConfigurationCapabilitiesFlags.IpAddressWrite) != 0) &&
-									((device.Data.EthernetInterfaces[i].IpConfigurations[j].IpConfigCapabilities & LorvonorIpConfigurationCapabilitiesFlags.IpAddressRestrictWrite) == 0))
+								if (((device.Data.EthernetInterfaces[i].IpConfigurations[j].IpConfigCapabilities & LorvonorIpConfigCapabilities.ManualIpConfigSupported) != 0) &&
+									((device.Data.EthernetInterfaces[i].IpConfigurations[j].IpConfigCapabilities & LorvonorIpConfigCapabilities.ManualIpConfigWritableInAuto) == 0))
 								{
 									// Tag must be set before the handler runs, because the handler
 									// reads the view from it.
@@ -310,7 +310,7 @@ namespace LORVONOR
 								innerView.radiobuttongroupDhcp.Visible = false;
 							}
 
-							if ((device.Data.EthernetInterfaces[i].IpConfigurations[j].IpConfigCapabilities & LorvonorIpConfigurationCapabilitiesFlags.IpAddressWrite) != 0)
+							if ((device.Data.EthernetInterfaces[i].IpConfigurations[j].IpConfigCapabilities & LorvonorIpConfigCapabilities.ManualIpConfigSupported) != 0)
 							{
 								// initialize ip configuration properties
 								innerView.textboxIpAddress.Text = device.Data.EthernetInterfaces[i].IpConfigurations[j].Address.ToString();
@@ -330,7 +330,7 @@ namespace LORVONOR
 								innerView.panelGateway.Visible = false;
 							}
 
-							if ((device.Data.EthernetInterfaces[i].IpConfigurations[j].IpConfigCapabilities & LorvonorIpConfigurationCapabilitiesFlags.Acd) != 0)
+							if ((device.Data.EthernetInterfaces[i].IpConfigurations[j].IpConfigCapabilities & LorvonorIpConfigCapabilities.AcdWritable) != 0)
 							{
 								innerView.radiobuttongroupAcd.Items.Add(new RadioButtonGroupItem(MainForm.ResourceStrings.GetString("Lorvonor.Values.Acd.Enabled"), true, device.Data.EthernetInterfaces[i].IpConfigurations[j].AcdEnabled, (object)null, (string)null, false));
 								innerView.radiobuttongroupAcd.Items.Add(new RadioButtonGroupItem(MainForm.ResourceStrings.GetString("Lorvonor.Values.Acd.Disabled"), true, !device.Data.EthernetInterfaces[i].IpConfigurations[j].AcdEnabled, (object)null, (string)null, false));
@@ -452,13 +452,13 @@ namespace LORVONOR
 		{
 			LorvonorConfigData data = new LorvonorConfigData();
 
-			data.TagApplicable = !((device.Data.GenericCapabilities & LorvonorDeviceGenericCapabilitiesFlags.TagWrite) == 0);
+			data.TagApplicable = !((device.Data.GenericCapabilities & LorvonorGenericCapabilities.TagWritable) == 0);
 			if (data.TagApplicable)
 			{
 				data.Tag = this.textboxTag.Text;
 			}
 
-			data.NameServer1Applicable = !((device.Data.IpCapabilities & LorvonorDeviceIpCapabilitiesFlags.NameServerWrite) == 0);
+			data.NameServer1Applicable = !((device.Data.IpCapabilities & LorvonorIpCapabilities.DnsWritable) == 0);
 			// Both name servers and the default domain share the NameServerWrite capability. They
 			// are always applicable together.
 			data.NameServer2Applicable = data.NameServer1Applicable;
@@ -498,7 +498,7 @@ namespace LORVONOR
 				data.DefaultDomain = this.textboxDnsDefaultDomainConf.Text;
 			}
 
-			data.HostnameApplicable = !((device.Data.IpCapabilities & LorvonorDeviceIpCapabilitiesFlags.HostnameWrite) == 0);
+			data.HostnameApplicable = !((device.Data.IpCapabilities & LorvonorIpCapabilities.HostnameWritable) == 0);
 			if (data.HostnameApplicable)
 			{
 				data.Hostname = this.textboxDnsHostnameConf.Text;
@@ -530,7 +530,7 @@ namespace LORVONOR
 						data.EthernetInterfaces[interfaceIndex].IfUp = (viewInterface.comboboxInterfaceStatus.SelectedItem == viewInterface.comboboxInterfaceStatus.Items[1]);
 					}
 
-					data.EthernetInterfaces[interfaceIndex].AutoNegEnabledApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].EthernetCapabilities & LorvonorEthernetInterfaceCapabilitiesFlags.AutoNegWrite) == 0);
+					data.EthernetInterfaces[interfaceIndex].AutoNegEnabledApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].EthernetCapabilities & LorvonorEthernetCapabilities.AutoNegotiationWritable) == 0);
 					if (data.EthernetInterfaces[interfaceIndex].AutoNegEnabledApplicable)
 					{
 						data.EthernetInterfaces[interfaceIndex].AutoNegEnabled = viewInterface.radiobuttongroupAutonegotiation.Items[0].Checked;
@@ -538,7 +538,7 @@ namespace LORVONOR
 
 					// Speed and duplex share the SpeedWrite capability. Both are written even
 					// while auto-negotiation is on and the combos are disabled.
-					data.EthernetInterfaces[interfaceIndex].SpeedApplicable = data.EthernetInterfaces[interfaceIndex].FullDuplexApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].EthernetCapabilities & LorvonorEthernetInterfaceCapabilitiesFlags.SpeedWrite) == 0);
+					data.EthernetInterfaces[interfaceIndex].SpeedApplicable = data.EthernetInterfaces[interfaceIndex].FullDuplexApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].EthernetCapabilities & LorvonorEthernetCapabilities.EthernetParamsWriteable) == 0);
 					if (data.EthernetInterfaces[interfaceIndex].SpeedApplicable)
 					{
 						data.EthernetInterfaces[interfaceIndex].Speed = (viewInterface.comboboxSpeed.SelectedItem as SpeedCombobBoxItem).SpeedValue;
@@ -560,19 +560,19 @@ namespace LORVONOR
 
 							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].IpConfigurationApplicable = true;
 
-							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].DhcpApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].IpConfigCapabilities & LorvonorIpConfigurationCapabilitiesFlags.Dhcp) == 0);
+							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].DhcpApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].IpConfigCapabilities & LorvonorIpConfigCapabilities.DhcpWritable) == 0);
 							if (data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].DhcpApplicable)
 							{
 								data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].Dhcp = viewIpConfig.radiobuttongroupDhcp.Items[0].Checked;
 							}
 
-							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].AcdEnabledApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].IpConfigCapabilities & LorvonorIpConfigurationCapabilitiesFlags.Acd) == 0);
+							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].AcdEnabledApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].IpConfigCapabilities & LorvonorIpConfigCapabilities.AcdWritable) == 0);
 							if (data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].AcdEnabledApplicable)
 							{
 								data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].AcdEnabled = viewIpConfig.radiobuttongroupAcd.Items[0].Checked;
 							}
 
-							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].AddressApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].IpConfigCapabilities & LorvonorIpConfigurationCapabilitiesFlags.IpAddressWrite) == 0);
+							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].AddressApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].IpConfigCapabilities & LorvonorIpConfigCapabilities.ManualIpConfigSupported) == 0);
 							// Subnet mask and gateway share IpAddressWrite with the address. They
 							// are parsed and written even when DHCP has disabled the text boxes.
 							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].SubnetMaskApplicable = data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].AddressApplicable;

@@ -671,7 +671,7 @@ namespace LORVONOR {
 			}
 
 			// Check, if names of the device can be read
-			if (((device.Data.IpCapabilities & LorvonorIPCapabilities.DNSServer) != 0) || ((device.Data.IpCapabilities & LorvonorIPCapabilities.Hostname) != 0)) {
+			if (((device.Data.IpCapabilities & LorvonorIpCapabilities.DnsSupported) != 0) || ((device.Data.IpCapabilities & LorvonorIpCapabilities.HostnameSupported) != 0)) {
 				// The header row is only needed when some configured value differs from the one in
 				// use. The two capability flags decide which configured columns may show.
 				bool dnsHeader = false;
@@ -679,7 +679,7 @@ namespace LORVONOR {
 				bool dnsHostnameConfCapability = false;
 
 				// DNS servers and default domain can be read from the device
-				if ((device.Data.IpCapabilities & LorvonorIPCapabilities.DNSServer) != 0) {
+				if ((device.Data.IpCapabilities & LorvonorIpCapabilities.DnsSupported) != 0) {
 					// Show the panels of entries of DNS servers
 					panelDnsServer1.Visible = true;
 					panelDnsServer2.Visible = true;
@@ -689,7 +689,7 @@ namespace LORVONOR {
 					textboxDnsServer2Act.Text = device.Data.NameServer2Act.ToString();
 					textboxDnsDefaultDomainAct.Text = device.Data.DefaultDomainAct;
 
-					if ((device.Data.IpCapabilities & LorvonorIPCapabilities.DNSServerConfig) != 0) {
+					if ((device.Data.IpCapabilities & LorvonorIpCapabilities.DnsWritable) != 0) {
 						// Values of configured DNS can be read from the device as well
 						dnsConfCapability = true;
 
@@ -713,13 +713,13 @@ namespace LORVONOR {
 				}
 
 				// Check, if the hostname of the device can be read
-				if ((device.Data.IpCapabilities & LorvonorIPCapabilities.Hostname) != 0) {
+				if ((device.Data.IpCapabilities & LorvonorIpCapabilities.HostnameSupported) != 0) {
 					// Show the panel of entry of the device hostname
 					panelDnsHostname.Visible = true;
 
 					textboxDnsHostnameAct.Text = device.Data.HostnameAct;
 
-					if ((device.Data.IpCapabilities & LorvonorIPCapabilities.HostnameConfig) != 0) {
+					if ((device.Data.IpCapabilities & LorvonorIpCapabilities.HostnameWritable) != 0) {
 						// Value of the configured hostname can be read from the device as well
 						dnsHostnameConfCapability = true;
 

@@ -56,8 +56,8 @@ namespace LORVONOR {
             listboxLogs.Items.AddRange(device.Data.LogNames);
 
             textboxLogContent.Font = new Font(FontFamily.GenericMonospace, 8);
-            buttonShowLog.Enabled = (device.Data.LogCapabilities & LogCapabilities.ProvidesEntries) != 0;
-            buttonClearLog.Enabled = (device.Data.LogCapabilities & LogCapabilities.CanBeReset) != 0;
+            buttonShowLog.Enabled = (device.Data.LogCapabilities & LorvonorLogCapabilities.DumpToIp) != 0;
+            buttonClearLog.Enabled = (device.Data.LogCapabilities & LorvonorLogCapabilities.ClearLog) != 0;
 		}
 
         /// <summary>

@@ -35,13 +35,13 @@ namespace LorvonorCore
 	/// <summary>
 	/// Helper class to get to the Attribute of an enum value
 	/// </summary>
-	public class EnumAttributeExtractor
+	public static class EnumAttributeExtractor
 	{
 		/// <summary>
 		/// Retrieves the user friendly label from the EnumEntryLabelAttribute attached to an enum member.
 		/// If none exists, null gets returned.
 		/// </summary>
-		public static string GetEnumEntryLabel(Enum enumValue)
+		public static string GetEnumEntryLabel(this Enum enumValue)
 		{
 			EnumEntryLabelAttribute eea = GetEnumEntryAttribute(enumValue, typeof(EnumEntryLabelAttribute)) as EnumEntryLabelAttribute;
 			

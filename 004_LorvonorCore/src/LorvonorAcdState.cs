@@ -1,5 +1,6 @@
 namespace LorvonorCore
 {
+	// NotSupported, None = Unknown.
 	/// <summary>
 	/// Address conflict detection state. The labels are resource keys, so changing a key breaks its
 	/// display text.
@@ -32,5 +33,10 @@ namespace LorvonorCore
 
 		[EnumEntryLabel("Lorvonor.Values.Acd.State.Conflicted")]
 		Conflicted,
+
+		[EnumEntryLabel("Lorvonor.Values.Acd.State.Unknown")]
+		NotSupported = Unknown,
+		[EnumEntryLabel("Lorvonor.Values.Acd.State.Unknown")]
+		None = Unknown,
 	}
 }

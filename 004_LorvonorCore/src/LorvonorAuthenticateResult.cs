@@ -1,5 +1,6 @@
 namespace LorvonorCore
 {
+	// Ok = Successful, Error = Failed, Aborted = Canceled.
 	/// <summary>
 	/// Outcome passed to the authentication callback.
 	/// </summary>
@@ -7,6 +8,10 @@ namespace LorvonorCore
 	{
 		Successful,
 		Failed,
-		Canceled
+		Canceled,
+
+		Ok = Successful,
+		Error = Failed,
+		Aborted = Canceled
 	}
 }

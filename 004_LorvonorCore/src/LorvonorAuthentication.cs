@@ -1,5 +1,7 @@
 namespace LorvonorCore
 {
+	// None, Any = NotSupported; AuthenticationRequired, NoAuthToDevice, NotAuthenticated, DataNotPublished = Unauthenticated;
+	// ProcessingAuthentication = Authenticating.
 	/// <summary>
 	/// NotSupported means no login is needed.
 	/// </summary>
@@ -8,6 +10,14 @@ namespace LorvonorCore
 		NotSupported,
 		Unauthenticated,
 		Authenticating,
-		Authenticated
+		Authenticated,
+
+		None = NotSupported,
+		Any = NotSupported,
+		AuthenticationRequired = Unauthenticated,
+		NoAuthToDevice = Unauthenticated,
+		NotAuthenticated = Unauthenticated,
+		DataNotPublished = Unauthenticated,
+		ProcessingAuthentication = Authenticating
 	}
 }

@@ -1,5 +1,6 @@
 namespace LorvonorCore
 {
+	// NotSetYet, None = Unknown; Complete = Success.
 	/// <summary>
 	/// Auto-negotiation state. FailedButSpeed means negotiation failed but a speed was still
 	/// established.
@@ -28,6 +29,13 @@ namespace LorvonorCore
 		FailedButSpeed,
 
 		[EnumEntryLabel("Lorvonor.Values.AutoNegotiation.State.Failed")]
-		Failed
+		Failed,
+
+		[EnumEntryLabel("Lorvonor.Values.AutoNegotiation.State.Unknown")]
+		NotSetYet = Unknown,
+		[EnumEntryLabel("Lorvonor.Values.AutoNegotiation.State.Unknown")]
+		None = Unknown,
+		[EnumEntryLabel("Lorvonor.Values.AutoNegotiation.State.Successful")]
+		Complete = Success
 	}
 }

@@ -1,5 +1,6 @@
 namespace LorvonorCore
 {
+	// Ok = Valid; AuthenticationRequired = NotAuthorized; UnknownValue = Unknown.
 	/// <summary>
 	/// Only Valid means the parameter holds a value.
 	/// </summary>
@@ -9,6 +10,10 @@ namespace LorvonorCore
 		NotAuthorized,
 		NotAvailable,
 		Unknown,
-		Valid
+		Valid,
+
+		Ok = Valid,
+		AuthenticationRequired = NotAuthorized,
+		UnknownValue = Unknown
 	}
 }

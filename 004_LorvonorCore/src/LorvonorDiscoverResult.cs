@@ -1,5 +1,7 @@
 namespace LorvonorCore
 {
+	// DeviceIdentificationFailed = DeviceIdentFailed; UnknownProtocol, NoProtocolSupport, NotSupported = FailedProtocolNotSupported;
+	// NoResponse, NoDevice = FailedNoDevice; Pending: the probe goes on after the callback.
 	/// <summary>
 	/// Outcome passed to LorvonorDiscoverCompletedCallback.
 	/// </summary>
@@ -8,6 +10,14 @@ namespace LorvonorCore
 		Success,
 		DeviceIdentFailed,
 		FailedProtocolNotSupported,
-		FailedNoDevice
+		FailedNoDevice,
+		Pending,
+
+		DeviceIdentificationFailed = DeviceIdentFailed,
+		UnknownProtocol = FailedProtocolNotSupported,
+		NoProtocolSupport = FailedProtocolNotSupported,
+		NotSupported = FailedProtocolNotSupported,
+		NoResponse = FailedNoDevice,
+		NoDevice = FailedNoDevice
 	}
 }

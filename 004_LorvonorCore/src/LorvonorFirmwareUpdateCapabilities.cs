@@ -2,6 +2,8 @@ using System;
 
 namespace LorvonorCore
 {
+	// NoFirmwareUpdate, Disabled = None; FirmwareUpdateByLorvonor, OfflineViaJson, RemoteUpdateCapable = File;
+	// FirmwareUpdateByWebInterface = WebInterface.
 	/// <summary>
 	/// Flags: a device may support both update methods.
 	/// </summary>
@@ -10,6 +12,13 @@ namespace LorvonorCore
 	{
 		None = 0,
 		File = 1 << 0,
-		WebInterface = 1 << 1
+		WebInterface = 1 << 1,
+
+		NoFirmwareUpdate = None,
+		Disabled = None,
+		FirmwareUpdateByLorvonor = File,
+		OfflineViaJson = File,
+		RemoteUpdateCapable = File,
+		FirmwareUpdateByWebInterface = WebInterface
 	}
 }

@@ -2,6 +2,9 @@ using System;
 
 namespace LorvonorCore
 {
+	// CanLocate, Locate, BlinkSupported = LocateSupported; CanReboot, Reboot, Restart = RebootSupported;
+	// CanReset, Reset, FactoryResetStorage = ResetSupported; Http, HasUnencryptedWebAccess, NetworkServices_Webserver = WebIFSupported;
+	// Https, HasEncryptedWebAccess, NetworkServices_SecureWebserver = SecureWebIFSupported. The other names have bits of their own.
 	/// <summary>
 	/// Flags for the actions a device supports. Each value also has a label resource key. New
 	/// values need a new bit and a new key.
@@ -37,6 +40,64 @@ namespace LorvonorCore
 		AnnounceSupported = 1 << 6,
 
 		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.SecureWebInterface")]
-		SecureWebIFSupported = 1 << 7
+		SecureWebIFSupported = 1 << 7,
+
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.DisplaySupported")]
+		DisplaySupported = 1 << 8,
+
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.FactoryResetSettings")]
+		FactoryResetSettings = 1 << 9,
+
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.Discard")]
+		Discard = 1 << 10,
+
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.VendorId")]
+		VendorId = 1 << 11,
+
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.CustomValues")]
+		HasCustomValues = 1 << 12,
+
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.ProductType")]
+		ProductType = 1 << 13,
+
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.SoftwareRevision")]
+		SoftwareRevision = 1 << 14,
+
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.RestAuthentication")]
+		RestAuthentication = 1 << 15,
+
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.RestTokenLogin")]
+		RestTokenLogin = 1 << 16,
+
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.LocateSupported")]
+		CanLocate = LocateSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.LocateSupported")]
+		Locate = LocateSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.LocateSupported")]
+		BlinkSupported = LocateSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.RebootSupported")]
+		CanReboot = RebootSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.RebootSupported")]
+		Reboot = RebootSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.RebootSupported")]
+		Restart = RebootSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.ResetToDefaultsSupported")]
+		CanReset = ResetSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.ResetToDefaultsSupported")]
+		Reset = ResetSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.ResetToDefaultsSupported")]
+		FactoryResetStorage = ResetSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.WebInterface")]
+		Http = WebIFSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.WebInterface")]
+		HasUnencryptedWebAccess = WebIFSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.WebInterface")]
+		NetworkServices_Webserver = WebIFSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.SecureWebInterface")]
+		Https = SecureWebIFSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.SecureWebInterface")]
+		HasEncryptedWebAccess = SecureWebIFSupported,
+		[EnumEntryLabel("Lorvonor.Values.Caps.Generic.SecureWebInterface")]
+		NetworkServices_SecureWebserver = SecureWebIFSupported
 	}
 }

@@ -1,5 +1,7 @@
 namespace LorvonorCore
 {
+	// None = Unknown; Disabled = NoIP; Static = ManualStable; DHCP, BootP = DhcpStable; Probing = AddressSourcePending;
+	// AllUnsupported and AddressSourcePending are states of their own.
 	/// <summary>
 	/// Where the address came from, and whether it is still being set up (Pending) or settled
 	/// (Stable).
@@ -28,6 +30,25 @@ namespace LorvonorCore
 		AutoIpPending,
 
 		[EnumEntryLabel("Lorvonor.Values.IpConfigSource.AutoIpStable")]
-		AutoIpStable
+		AutoIpStable,
+
+		[EnumEntryLabel("Lorvonor.Values.IpConfigSource.AllUnsupported")]
+		AllUnsupported,
+
+		[EnumEntryLabel("Lorvonor.Values.IpConfigSource.Pending")]
+		AddressSourcePending,
+
+		[EnumEntryLabel("Lorvonor.Values.IpConfigSource.Unknown")]
+		None = Unknown,
+		[EnumEntryLabel("Lorvonor.Values.IpConfigSource.NoIP")]
+		Disabled = NoIP,
+		[EnumEntryLabel("Lorvonor.Values.IpConfigSource.ManualStable")]
+		Static = ManualStable,
+		[EnumEntryLabel("Lorvonor.Values.IpConfigSource.DhcpStable")]
+		DHCP = DhcpStable,
+		[EnumEntryLabel("Lorvonor.Values.IpConfigSource.DhcpStable")]
+		BootP = DhcpStable,
+		[EnumEntryLabel("Lorvonor.Values.IpConfigSource.Pending")]
+		Probing = AddressSourcePending
 	}
 }

@@ -1,8 +1,12 @@
 namespace LorvonorCore
 {
+	// Success = Successful; Error = Failed.
 	public enum LorvonorLocateResult
 	{
 		Successful,
-		Failed
+		Failed,
+
+		Success = Successful,
+		Error = Failed
 	}
 }

@@ -1,5 +1,6 @@
 namespace LorvonorCore
 {
+	// Deactivated = Off; MaintenanceDemanded, MaintenanceAlarm = MaintenanceRequired (NAMUR grades of maintenance).
 	/// <summary>
 	/// uint-backed with fixed values, so the numbers can be used directly as codes. Do not renumber
 	/// them.
@@ -11,6 +12,10 @@ namespace LorvonorCore
 		MaintenanceRequired = 2,
 		OutOfSpecification = 3,
 		Failure = 4,
-		FunctionCheck = 5
+		FunctionCheck = 5,
+
+		Deactivated = Off,
+		MaintenanceDemanded = MaintenanceRequired,
+		MaintenanceAlarm = MaintenanceRequired
 	}
 }

@@ -1,5 +1,6 @@
 namespace LorvonorCore
 {
+	// Ok = Success; Preset, CustomOptionReturned = FromCache; CancelAll = AllCanceled.
 	/// <summary>
 	/// FromCache means stored credentials were reused without prompting. AllCanceled means cancel
 	/// for every pending prompt.
@@ -11,5 +12,10 @@ namespace LorvonorCore
 		FromCache,
 		Canceled,
 		AllCanceled,
+
+		Ok = Success,
+		Preset = FromCache,
+		CustomOptionReturned = FromCache,
+		CancelAll = AllCanceled,
 	}
 }

@@ -1,5 +1,6 @@
 namespace LorvonorCore
 {
+	// NoChange = NoChanges; SuccessfulConnectionLost = SuccessfulLostConnection.
 	/// <summary>
 	/// SuccessfulLostConnection means the write succeeded but the connection dropped, for example
 	/// after the address changed.
@@ -11,5 +12,8 @@ namespace LorvonorCore
 		SuccessfulLostConnection,
 		StateConflict,
 		Failed,
+
+		NoChange = NoChanges,
+		SuccessfulConnectionLost = SuccessfulLostConnection,
 	}
 }

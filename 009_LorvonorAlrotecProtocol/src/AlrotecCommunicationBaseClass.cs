@@ -923,6 +923,7 @@ namespace LorvonorAlrotecProtocol
 
     #region Implementation
 
+    // Success = Handle; CommTaskCanceled = Canceled.
     /// <summary>Indicates result for <see cref="CommTask.WaitForHandle(WaitHandle, TimeSpan?)"/>.</summary>
     public enum CommTaskWaitResult
     {
@@ -931,7 +932,10 @@ namespace LorvonorAlrotecProtocol
       /// <summary>Waiting was stopped because timeout has expired.</summary>
       Timeout,
       /// <summary>Execution was cancelled.</summary>
-      Canceled
+      Canceled,
+
+      Success = Handle,
+      CommTaskCanceled = Canceled
     }
 
     #endregion

@@ -6,6 +6,8 @@ using LORVINOR.FT.Net.NetworkInterfaceManager;
 
 namespace LorvonorAlrotecProtocol
 {
+    // Successful, OK = None; CommTaskCanceled = Canceled; TaskErrorMask = ApplicationError (the application group's bit);
+    // UserDefinedMask = UserDefinedError (the user group's bit); ConfigurationAlreadyInProgress is an application error.
     /// <summary>
     /// Error codes for communication
     /// </summary>
@@ -27,5 +29,12 @@ namespace LorvonorAlrotecProtocol
         ApplicationError = 0x00040000,
         Canceled = 0x00040001,
         UserDefinedError = 0x00080000,
+        ConfigurationAlreadyInProgress = 0x00040002,
+
+        Successful = None,
+        OK = None,
+        CommTaskCanceled = Canceled,
+        TaskErrorMask = ApplicationError,
+        UserDefinedMask = UserDefinedError,
     }
 }
