@@ -308,7 +308,7 @@ namespace LORVINOR.FT.Communication.Hart
                 bool success = TryParseResponse(data, out result, out error);
                 if (!success)
                 {
-                    Trace.WriteLine(string.Format("HartCommunication.HartCommands.TagDescriptorDate > {0}", error));
+                    Trace.WriteLine(string.Format("HartCommunication.HartCommands.LongTag > {0}", error));
                 }
                 return success;
             }

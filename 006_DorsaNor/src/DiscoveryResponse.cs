@@ -3,7 +3,7 @@ using System.IO;
 
 using LORVINOR.FT.Communication.Hart;
 using HartCommands = LORVINOR.FT.Communication.Hart.HartCommands;
-using LORVINOR.FT.Communication.Hart.HartCommands;
+using static LORVINOR.FT.Communication.Hart.HartCommands;
 using LORVINOR.FT.Net;
 
 
@@ -97,13 +97,13 @@ namespace DorsaNor
             Guid guid = new Guid(bytes);
             if (guid != HartIPConsts.DiscoveryGuid)
             {
-                throw new Exception("Unexpected Discovery GUID in response! " + guid.ToByteArray());
+                throw new Exception("Unexpected Discovery GUID in response! " + guid);
             }
 
             DiscoveryVersion = (byte)stream.ReadByte();
             if (DiscoveryVersion != 1)
             {
-                throw new Exception("Unsupported Discovery payload version in response! " + guid.ToByteArray());
+                throw new Exception("Unsupported Discovery payload version in response! " + DiscoveryVersion);
             }
 
             DiscoveryFlags = (Flags)stream.ReadByte();

@@ -1,0 +1,48 @@
+// Stand-in (not part of the program): starts the device stand-ins named on the command line and
+// runs until it is stopped.
+//   Devices KIND key=value ... [KIND key=value ...]...
+// KIND: hartip (HART-IP device on UDP 5094).
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Devices
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            var devices = new List<IDisposable>();
+            int i = 0;
+            while (i < args.Length)
+            {
+                string kind = args[i++];
+                var pairs = new List<string>();
+                while (i < args.Length && args[i].Contains("="))
+                    pairs.Add(args[i++]);
+                var settings = new Settings(pairs.ToArray());
+
+                switch (kind)
+                {
+                    case "hartip":
+                        var hartIp = new HartIpDevice(settings);
+                        hartIp.Start();
+                        devices.Add(hartIp);
+                        break;
+                    default:
+                        Console.Error.WriteLine("Unknown device kind: " + kind);
+                        return 2;
+                }
+                Console.WriteLine("{0} started: {1}", kind, string.Join(" ", pairs));
+            }
+
+            if (devices.Count == 0)
+            {
+                Console.Error.WriteLine("usage: Devices KIND key=value ... [KIND key=value ...]...");
+                return 2;
+            }
+            Thread.Sleep(Timeout.Infinite);
+            return 0;
+        }
+    }
+}
