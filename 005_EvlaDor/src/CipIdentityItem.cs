@@ -14,10 +14,10 @@ namespace EvlaDor
 		public override UInt16 TypeId { get { return 0x0C; } }
 
 		/// <summary>
-		/// 32 bytes is the fixed part: 2 version + 16 socket address + 2 vendor + 2 device type + 2
+		/// 34 bytes is the fixed part: 2 version + 16 socket address + 2 vendor + 2 device type + 2
 		/// product code + 2 revision + 2 status + 4 serial + 1 name length + 1 state.
 		/// </summary>
-		public const int MinSize = 32;
+		public const int MinSize = 34;
 
 		public UInt16 EncapsulationProtocolVersion { get; set; }
 		public SockaddrInfoItemOT SocketAddress { get; set; }
@@ -78,7 +78,7 @@ namespace EvlaDor
 				// The name length byte comes last in the fixed part, so the total length can only
 				// be checked once it has been read.
 				byte productNameLength = unchecked((byte)stream.ReadByte());
-				// Example: a name length of 10 needs a length of at least 42.
+				// Example: a name length of 10 needs a length of at least 44.
 				if (length < MinSize + productNameLength)
 				{
 					throw new Exception("Invalid length for CIP Identity Item. With given Product Name length at least " + (MinSize + productNameLength) + " bytes are required, but is " + length + "!");

@@ -1,7 +1,7 @@
 // Stand-in (not part of the program): starts the device stand-ins named on the command line and
 // runs until it is stopped.
 //   Devices KIND key=value ... [KIND key=value ...]...
-// KIND: hartip (HART-IP device on UDP 5094).
+// KIND: hartip (HART-IP device on UDP 5094), eip (EtherNet/IP device on UDP 44818).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -22,17 +22,17 @@ namespace Devices
                     pairs.Add(args[i++]);
                 var settings = new Settings(pairs.ToArray());
 
+                UdpDevice device;
                 switch (kind)
                 {
-                    case "hartip":
-                        var hartIp = new HartIpDevice(settings);
-                        hartIp.Start();
-                        devices.Add(hartIp);
-                        break;
+                    case "hartip": device = new HartIpDevice(settings); break;
+                    case "eip": device = new EthernetIpDevice(settings); break;
                     default:
                         Console.Error.WriteLine("Unknown device kind: " + kind);
                         return 2;
                 }
+                device.Start();
+                devices.Add(device);
                 Console.WriteLine("{0} started: {1}", kind, string.Join(" ", pairs));
             }
 

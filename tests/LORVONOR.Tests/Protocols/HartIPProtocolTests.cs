@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using Devices;
 using DorsaNor;
-using LORVINOR.FT.Net.NetworkInterfaceManager;
 using LORVONOR.Tests.Support;
 using LorvonorCore;
 using Xunit;
@@ -18,47 +16,36 @@ namespace LORVONOR.Tests.Protocols
         {
             using (var first = new HartIpDevice(new Settings("address=" + PlantNetwork.Device(0), "deviceid=0x123456", "devicetype=0xE0A1", "tag=TT-101 Kessel")))
             using (var second = new HartIpDevice(new Settings("address=" + PlantNetwork.Device(1), "deviceid=0x000042", "devicetype=0xE1A2", "tag=PT-7")))
-            using (var dispatcher = new Dispatcher())
             {
                 first.Start();
                 second.Start();
-                var manager = new NetworkInterfaceManager(false);
-                var protocol = new HartIPProtocol();
-                var scanCompleted = new AutoResetEvent(false);
-                var found = new List<ILorvonorDevice>();
-                protocol.DeviceFound += (sender, e) => found.Add(e.LorvonorDevice);
-                protocol.ScanCompleted += (sender, e) => scanCompleted.Set();
-                protocol.Options = LorvonorProtocolOptions.IgnoreServiceModeDevices;
-                protocol.Start(new HeadlessFrameApplication(dispatcher), manager);
+                using (var run = new ProtocolRun(new HartIPProtocol()))
+                {
+                    run.WaitForScan(5000);
+                    Assert.Equal(2, run.Found.Count);
+                    ILorvonorDevice a = run.Device(PlantNetwork.FTDevice(0));
+                    ILorvonorDevice b = run.Device(PlantNetwork.FTDevice(1));
+                    Assert.Equal("93", a.Data.Manufacturer);
+                    Assert.Equal("161", a.Data.ProductType);
+                    Assert.Equal("57762", b.Data.ProductType);
+                    Assert.Equal("1193046", a.Data.SerialNo);
+                    Assert.Equal("TT-101 Kessel", a.Data.Tag);
+                    Assert.Contains("plant0", a.Subnet);
+                    Assert.NotNull(a.SubnetId);
+                    Assert.Equal(LorvonorDeviceState.Ready, a.State);
+                    Assert.True(run.Protocol.IsKnown(PlantNetwork.FTDevice(1)));
+                    Assert.False(run.Protocol.IsKnown(PlantNetwork.FTDevice(2)));
 
-                Assert.True(scanCompleted.WaitOne(5000));
-                Assert.Null(dispatcher.Error);
-                Assert.Equal(2, found.Count);
-                ILorvonorDevice a = found.Single(d => d.IPAddress == PlantNetwork.FTDevice(0));
-                ILorvonorDevice b = found.Single(d => d.IPAddress == PlantNetwork.FTDevice(1));
-                Assert.Equal("93", a.Data.Manufacturer);
-                Assert.Equal("161", a.Data.ProductType);
-                Assert.Equal("57762", b.Data.ProductType);
-                Assert.Equal("1193046", a.Data.SerialNo);
-                Assert.Equal("TT-101 Kessel", a.Data.Tag);
-                Assert.Contains("plant0", a.Subnet);
-                Assert.NotNull(a.SubnetId);
-                Assert.Equal(LorvonorDeviceState.Ready, a.State);
-                Assert.True(protocol.IsKnown(PlantNetwork.FTDevice(1)));
-                Assert.False(protocol.IsKnown(PlantNetwork.FTDevice(2)));
+                    bool changed = false;
+                    b.DeviceDataChanged += (sender, e) => changed = true;
+                    first.Silent = true;
+                    second.Tag = "PT-7 new";
+                    run.WaitForScan();
 
-                bool changed = false;
-                b.DeviceDataChanged += (sender, e) => changed = true;
-                first.Silent = true;
-                second.Tag = "PT-7 new";
-                Assert.True(scanCompleted.WaitOne(15000));
-
-                Assert.Null(dispatcher.Error);
-                Assert.Equal(LorvonorDeviceState.NotReady, a.State);
-                Assert.True(changed);
-                Assert.Equal("PT-7 new", b.Data.Tag);
-                protocol.ShutDown();
-                manager.Close();
+                    Assert.Equal(LorvonorDeviceState.NotReady, a.State);
+                    Assert.True(changed);
+                    Assert.Equal("PT-7 new", b.Data.Tag);
+                }
             }
         }
     }
