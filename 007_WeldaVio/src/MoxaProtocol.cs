@@ -69,7 +69,7 @@ namespace WeldaVio
 						}
 					}
 					else
-					if (commThread == null)
+					if (commThread == null && moxaClient != null)
 					{
 						StartInternal();
 					}

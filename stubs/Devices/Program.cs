@@ -1,7 +1,8 @@
 // Stand-in (not part of the program): starts the device stand-ins named on the command line and
 // runs until it is stopped.
 //   Devices KIND key=value ... [KIND key=value ...]...
-// KIND: hartip (HART-IP device on UDP 5094), eip (EtherNet/IP device on UDP 44818).
+// KIND: hartip (HART-IP device on UDP 5094), eip (EtherNet/IP device on UDP 44818),
+// moxa (Moxa device server on UDP 4800).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -27,6 +28,7 @@ namespace Devices
                 {
                     case "hartip": device = new HartIpDevice(settings); break;
                     case "eip": device = new EthernetIpDevice(settings); break;
+                    case "moxa": device = new MoxaDeviceServer(settings); break;
                     default:
                         Console.Error.WriteLine("Unknown device kind: " + kind);
                         return 2;
