@@ -2,7 +2,7 @@
 // runs until it is stopped.
 //   Devices KIND key=value ... [KIND key=value ...]...
 // KIND: hartip (HART-IP device on UDP 5094), eip (EtherNet/IP device on UDP 44818),
-// moxa (Moxa device server on UDP 4800).
+// moxa (Moxa device server on UDP 4800), panosrest (the REST API of a Panos device on HTTP).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -23,17 +23,21 @@ namespace Devices
                     pairs.Add(args[i++]);
                 var settings = new Settings(pairs.ToArray());
 
-                UdpDevice device;
+                IDisposable device;
                 switch (kind)
                 {
-                    case "hartip": device = new HartIpDevice(settings); break;
-                    case "eip": device = new EthernetIpDevice(settings); break;
-                    case "moxa": device = new MoxaDeviceServer(settings); break;
+                    case "panosrest":
+                        var rest = new PanosRestApi(settings);
+                        rest.Start();
+                        device = rest;
+                        break;
+                    case "hartip": device = Started(new HartIpDevice(settings)); break;
+                    case "eip": device = Started(new EthernetIpDevice(settings)); break;
+                    case "moxa": device = Started(new MoxaDeviceServer(settings)); break;
                     default:
                         Console.Error.WriteLine("Unknown device kind: " + kind);
                         return 2;
                 }
-                device.Start();
                 devices.Add(device);
                 Console.WriteLine("{0} started: {1}", kind, string.Join(" ", pairs));
             }
@@ -45,6 +49,12 @@ namespace Devices
             }
             Thread.Sleep(Timeout.Infinite);
             return 0;
+        }
+
+        private static UdpDevice Started(UdpDevice device)
+        {
+            device.Start();
+            return device;
         }
     }
 }

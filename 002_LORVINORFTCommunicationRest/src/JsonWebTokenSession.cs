@@ -1,0 +1,105 @@
+using System;
+using System.Text;
+using System.Threading;
+using Newtonsoft.Json;
+
+namespace LORVINOR.FT.Communication.Rest
+{
+    /// <summary>
+    /// Carries a JSON web token on every request of the client it is registered with, as the
+    /// header "Authorization: Bearer &lt;token&gt;". While registered, it raises BeforeExpiry once
+    /// four fifths of the token's lifetime (from "iat" to "exp", else from now to "exp") have
+    /// passed, so that the owner can renew the token in time.
+    /// </summary>
+    public class JsonWebTokenSession : ITokenSession
+    {
+        private const string AuthorizationHeader = "Authorization";
+
+        private readonly TimeSpan? renewAfter;
+        private Timer expiryTimer;
+
+        public JsonWebTokenSession(string token)
+        {
+            Token = token;
+            renewAfter = GetRenewalTime(token);
+        }
+
+        public event EventHandler BeforeExpiry;
+
+        public string Token { get; private set; }
+
+        /// <summary>
+        /// The client the session is registered with, or null.
+        /// </summary>
+        public RestClient Client { get; private set; }
+
+        public void OnRegister(RestClient client)
+        {
+            Client = client;
+            if (renewAfter.HasValue)
+                expiryTimer = new Timer(state => OnBeforeExpiry(), null, renewAfter.Value, System.Threading.Timeout.InfiniteTimeSpan);
+        }
+
+        public void OnUnregister(RestClient client)
+        {
+            if (expiryTimer != null)
+            {
+                expiryTimer.Dispose();
+                expiryTimer = null;
+            }
+            Client = null;
+        }
+
+        public object OnCreateRequest(RestClient client, object sessionRequestIdentifier, IRestRequest request)
+        {
+            return sessionRequestIdentifier;
+        }
+
+        public object OnSend(RestClient client, object sessionRequestIdentifier, IRestRequest request)
+        {
+            request.HeaderParams[AuthorizationHeader] = "Bearer " + Token;
+            return sessionRequestIdentifier;
+        }
+
+        public object OnReceive(RestClient client, object sessionRequestIdentifier, IRestResponse response, out bool retryRequest)
+        {
+            retryRequest = false;
+            return sessionRequestIdentifier;
+        }
+
+        private void OnBeforeExpiry()
+        {
+            EventHandler handler = BeforeExpiry;
+            if (handler != null && Client != null)
+                handler(this, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// The claims are read from the token's middle part, which may be Base64 or Base64url.
+        /// </summary>
+        private static TimeSpan? GetRenewalTime(string token)
+        {
+            string[] parts = (token ?? "").Split('.');
+            if (parts.Length != 3)
+                return null;
+            JsonWebToken.JwtContent content;
+            try
+            {
+                string base64 = parts[1].Replace('-', '+').Replace('_', '/');
+                base64 += new string('=', (4 - base64.Length % 4) % 4);
+                content = JsonConvert.DeserializeObject<JsonWebToken.JwtContent>(Encoding.UTF8.GetString(Convert.FromBase64String(base64)));
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+            if (content == null || !content.ExpirationTime.HasValue)
+                return null;
+
+            double lifetimeSeconds = content.IssuedAt.HasValue
+                ? (double)content.ExpirationTime.Value - content.IssuedAt.Value
+                : content.ExpirationTime.Value - (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+            return TimeSpan.FromSeconds(Math.Max(0, lifetimeSeconds * 4 / 5));
+        }
+    }
+}
