@@ -1,6 +1,5 @@
 using LORVINOR.FT.Communication;
 using LORVINOR.FT.Communication.Alrotec;
-using LORVINOR.FT.DataTypes;
 using LORVINOR.FT.Net;
 using LORVINOR.FT.Net.NetworkInterfaceManager;
 

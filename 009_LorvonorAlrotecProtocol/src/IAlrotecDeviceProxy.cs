@@ -2,7 +2,6 @@ using System.Net;
 
 using LORVINOR.FT.Communication;
 using LORVINOR.FT.Communication.Alrotec;
-using LORVINOR.FT.DataTypes;
 using LORVINOR.FT.Net;
 using LORVINOR.FT.Net.NetworkInterfaceManager;
 

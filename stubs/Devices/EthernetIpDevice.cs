@@ -40,7 +40,7 @@ namespace Devices
         public string ProductName { get; set; }
         public byte State { get; set; }
 
-        protected override IEnumerable<byte[]> Answer(byte[] request, IPEndPoint sender)
+        protected override IEnumerable<byte[]> Answer(byte[] request, IPEndPoint sender, bool broadcast)
         {
             // A ListIdentity request has no data; replies of other devices do.
             if (request.Length < 24 || BitConverter.ToUInt16(request, 0) != ListIdentity || BitConverter.ToUInt16(request, 2) != 0)

@@ -36,7 +36,7 @@ namespace Devices
         public byte HartRevision { get; set; }
         public byte Status { get; set; }
 
-        protected override IEnumerable<byte[]> Answer(byte[] request, IPEndPoint sender)
+        protected override IEnumerable<byte[]> Answer(byte[] request, IPEndPoint sender, bool broadcast)
         {
             // Version 1, request, discovery, and the GUID as the payload.
             if (request.Length < 24 || request[0] != 1 || (request[1] & 0x0F) != 0 || request[2] != 0x80)

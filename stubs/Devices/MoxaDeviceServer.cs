@@ -47,7 +47,7 @@ namespace Devices
         public IPAddress Dns2 { get; set; }
         public bool Locating { get; private set; }
 
-        protected override IEnumerable<byte[]> Answer(byte[] request, IPEndPoint sender)
+        protected override IEnumerable<byte[]> Answer(byte[] request, IPEndPoint sender, bool broadcast)
         {
             // Requests have function codes below 0x80 and say their own length in byte 3.
             if (request.Length < 8 || request[0] >= 0x80 || request[3] != request.Length)

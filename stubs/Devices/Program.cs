@@ -2,7 +2,8 @@
 // runs until it is stopped.
 //   Devices KIND key=value ... [KIND key=value ...]...
 // KIND: hartip (HART-IP device on UDP 5094), eip (EtherNet/IP device on UDP 44818),
-// moxa (Moxa device server on UDP 4800), panosrest (the REST API of a Panos device on HTTP).
+// moxa (Moxa device server on UDP 4800), panosrest (the REST API of a Panos device on HTTP),
+// alrotec (ALROTEC device on UDP 25062; a proxy device with relay=...).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -34,6 +35,7 @@ namespace Devices
                     case "hartip": device = Started(new HartIpDevice(settings)); break;
                     case "eip": device = Started(new EthernetIpDevice(settings)); break;
                     case "moxa": device = Started(new MoxaDeviceServer(settings)); break;
+                    case "alrotec": device = Started(new AlrotecFieldDevice(settings)); break;
                     default:
                         Console.Error.WriteLine("Unknown device kind: " + kind);
                         return 2;

@@ -48,8 +48,9 @@ namespace Devices
             if (thread != null) thread.Join(2000);
         }
 
-        /// <summary>The replies to one request; none when the request is not for this device.</summary>
-        protected abstract IEnumerable<byte[]> Answer(byte[] request, IPEndPoint sender);
+        /// <summary>The replies to one request; none when the request is not for this device.
+        /// broadcast tells whether it came to the broadcast address.</summary>
+        protected abstract IEnumerable<byte[]> Answer(byte[] request, IPEndPoint sender, bool broadcast);
 
         protected void Send(byte[] data, IPEndPoint target)
         {
@@ -101,7 +102,7 @@ namespace Devices
                         Array.Copy(buffer, request, length);
                         if (Silent)
                             continue;
-                        foreach (byte[] reply in Answer(request, (IPEndPoint)sender))
+                        foreach (byte[] reply in Answer(request, (IPEndPoint)sender, socket == broadcastSocket))
                             Send(reply, (IPEndPoint)sender);
                     }
                 }
