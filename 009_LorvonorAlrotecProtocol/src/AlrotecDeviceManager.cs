@@ -24,11 +24,12 @@ namespace LorvonorAlrotecProtocol
 
     /// <summary>
     /// Finds the ALROTEC devices of one subnet and keeps them: the local one, scanned with a
-    /// broadcast every LocalScanInterval seconds, or a remote one, reached through the device at
-    /// one address when that device is a proxy (RemoteScanInterval). Each device that answers for
-    /// the first time is identified (DeviceIdentification picks its class), started and added;
-    /// a known device that answers at another address is told so. All events come on the frame
-    /// application's thread; the constructor only starts the work.
+    /// broadcast every LocalScanInterval seconds, or the device at one address. The devices
+    /// behind a proxy device or a gateway it reaches directly are scanned through it
+    /// (RemoteScanInterval). Each device that answers for the first time is identified
+    /// (DeviceIdentification picks its class), started and added; a known device that answers at
+    /// another address is told so. All events come on the frame application's thread; the
+    /// constructor only starts the work.
     /// </summary>
     internal class AlrotecDeviceManager : AlrotecCommunicationBaseClass
     {
@@ -42,8 +43,14 @@ namespace LorvonorAlrotecProtocol
         /// </summary>
         private class CommTaskScan : CommTask
         {
-            public CommTaskScan(AlrotecProxy proxy, TimeSpan interval)
-                : base(CommTaskIdScan, new AlrotecCommParams(IPAddress.BroadcastIPv4Address, MacAddress.EmptyMACAddress, proxy, proxy == null), interval) { }
+            public CommTaskScan(AlrotecProxy proxy, TimeSpan interval, string subnetName)
+                : base(CommTaskIdScan, new AlrotecCommParams(IPAddress.BroadcastIPv4Address, MacAddress.EmptyMACAddress, proxy, proxy == null), interval)
+            {
+                SubnetName = subnetName;
+            }
+
+            /// <summary>The subnet title of the devices found; null for the local subnet.</summary>
+            public string SubnetName { get; private set; }
 
             protected override void PeformCommTask(AlrotecCommunicationBaseClass owner, AlrotecClient alrotecComm, CommThreadCallbackDelegate commThreadCallback)
             {
@@ -70,9 +77,9 @@ namespace LorvonorAlrotecProtocol
         private readonly Dictionary<MacAddress, IAlrotecDevice> devices = new Dictionary<MacAddress, IAlrotecDevice>();
         private readonly List<MacAddress> rejectedDevices = new List<MacAddress>();
         private readonly string baseSubnet;
+        private readonly List<AlrotecProxy> servedProxies = new List<AlrotecProxy>();
         private AlrotecDiscoverCompletedCallback discoverCompletedCallback;
-        private AlrotecProxy proxy;
-        private bool ownsProxy;
+        private readonly AlrotecProxy proxy;
         private bool showConfiguredDevicesOnly;
 
         /// <summary>
@@ -83,7 +90,7 @@ namespace LorvonorAlrotecProtocol
         {
             this.proxy = proxy;
             this.showConfiguredDevicesOnly = showConfiguredDevicesOnly;
-            StartScan(LorvonorAlrotecConst.LocalScanInterval);
+            StartScan(proxy, LorvonorAlrotecConst.LocalScanInterval, null);
         }
 
         /// <summary>
@@ -156,18 +163,18 @@ namespace LorvonorAlrotecProtocol
                 device.ShutDown();
             foreach (IAlrotecDevice device in devices.Values)
                 device.WaitDown();
-            if (ownsProxy)
-                proxy.ShutDown();
+            foreach (AlrotecProxy servedProxy in servedProxies)
+                servedProxy.ShutDown();
             WaitDown();
             if (ShutDownCompleted != null)
                 ShutDownCompleted(this, EventArgs.Empty);
         }
 
-        private void StartScan(int intervalSeconds)
+        private void StartScan(AlrotecProxy scanProxy, int intervalSeconds, string subnetName)
         {
             lock (CommQueue)
             {
-                CommQueue.Add(new CommTaskScan(proxy, TimeSpan.FromSeconds(intervalSeconds)));
+                CommQueue.Add(new CommTaskScan(scanProxy, TimeSpan.FromSeconds(intervalSeconds), subnetName));
                 NewTaskEvent.Set();
             }
             IsActive = true;
@@ -183,8 +190,9 @@ namespace LorvonorAlrotecProtocol
 
             if (result.IsSuccessful)
             {
+                var scan = (CommTaskScan)commTask;
                 foreach (AlrotecResponseFrame response in result.CommData.Responses)
-                    ProcessAnswer(new AlrotecDeviceIdentificationData(response));
+                    ProcessAnswer(new AlrotecDeviceIdentificationData(response), scan.CommParams.Proxy, scan.SubnetName);
             }
             if (ScanCompleted != null)
                 ScanCompleted(this, EventArgs.Empty);
@@ -194,18 +202,7 @@ namespace LorvonorAlrotecProtocol
         {
             AlrotecDiscoverCompletedCallback callback = discoverCompletedCallback;
             discoverCompletedCallback = null;
-            IAlrotecDevice device = result.IsSuccessful ? ProcessAnswer(new AlrotecDeviceIdentificationData(result.CommData.Response)) : null;
-            IAlrotecDeviceProxy deviceProxy = device == null ? null : device.GetDeviceProxy();
-            if (deviceProxy != null)
-            {
-                proxy = new AlrotecProxy(deviceProxy);
-                ownsProxy = true;
-                var proxyDevice = device as AlrotecDevice;
-                if (proxyDevice != null)
-                    proxyDevice.ServedProxy = proxy;
-                StartScan(LorvonorAlrotecConst.RemoteScanInterval);
-            }
-
+            IAlrotecDevice device = result.IsSuccessful ? ProcessAnswer(new AlrotecDeviceIdentificationData(result.CommData.Response), proxy, baseSubnet) : null;
             callback(this, !result.IsSuccessful ? LorvonorDiscoverResult.NoResponse
                 : device == null ? LorvonorDiscoverResult.DeviceIdentificationFailed : LorvonorDiscoverResult.Success);
             if (device == null)
@@ -216,7 +213,7 @@ namespace LorvonorAlrotecProtocol
         /// A new device is identified and, if a class takes it, started and added; a known one is
         /// told where it answered. Returns the device, or null.
         /// </summary>
-        private IAlrotecDevice ProcessAnswer(AlrotecDeviceIdentificationData identification)
+        private IAlrotecDevice ProcessAnswer(AlrotecDeviceIdentificationData identification, AlrotecProxy scanProxy, string subnetName)
         {
             IAlrotecDevice device;
             if (devices.TryGetValue(identification.MacAddress, out device))
@@ -238,11 +235,22 @@ namespace LorvonorAlrotecProtocol
                 return null;
             }
 
-            device.Initialize(identification, baseSubnet);
-            device.Start(identification.IPAddress, proxy, AlrotecCommunicationMode.Default);
+            device.Initialize(identification, subnetName);
+            device.Start(identification.IPAddress, scanProxy, AlrotecCommunicationMode.Default);
             devices.Add(identification.MacAddress, device);
             if (DeviceAdded != null)
                 DeviceAdded(this, new AlrotecDeviceEventArgs(device));
+
+            IAlrotecDeviceProxy deviceProxy = scanProxy == null ? device.GetDeviceProxy() : null;
+            if (deviceProxy != null)
+            {
+                var servedProxy = new AlrotecProxy(deviceProxy);
+                servedProxies.Add(servedProxy);
+                var proxyDevice = device as AlrotecDevice;
+                if (proxyDevice != null)
+                    proxyDevice.ServedProxy = servedProxy;
+                StartScan(servedProxy, LorvonorAlrotecConst.RemoteScanInterval, subnetName ?? string.Format("Remote subnet ({0})", identification.IPAddress));
+            }
             return device;
         }
 

@@ -99,6 +99,11 @@ namespace Devices
                     else if (variable.Value is uint) { uint v = (uint)variable.Value; type = VariableType.UnsignedInteger; value = new[] { (byte)(v >> 24), (byte)(v >> 16), (byte)(v >> 8), (byte)v }; }
                     else if (variable.Value is bool) { type = VariableType.Boolean; value = new[] { (byte)((bool)variable.Value ? 1 : 0) }; }
                     else if (variable.Value is IPAddress) { type = VariableType.IPAddress; value = ((IPAddress)variable.Value).GetAddressBytes(); }
+                    else if (variable.Value is List<string>)
+                    {
+                        type = VariableType.GetKeys;
+                        value = ((List<string>)variable.Value).SelectMany(k => new[] { (byte)k.Length }.Concat(Encoding.ASCII.GetBytes(k))).ToArray();
+                    }
                     else { type = VariableType.MacAddress; value = (byte[])variable.Value; }
                     byte[] key = Encoding.ASCII.GetBytes(variable.Key);
                     writer.Write((byte)type);
@@ -235,9 +240,8 @@ namespace Devices
         {
             Frame frame;
             try { frame = Frame.Parse(request); }
-            catch (EndOfStreamException) { yield break; }
-            if (frame == null || IsSilent || (frame.PacketType & 0xFFFF) != 0 || (broadcast && !InOwnSubnet(sender.Address)) ||
-                (frame.Destination != null && !frame.Destination.SequenceEqual(Mac)))
+            catch (Exception) { yield break; }
+            if (frame == null || IsSilent || (frame.PacketType & 0xFFFF) != 0 || (broadcast && !InOwnSubnet(sender.Address)))
                 yield break;
 
             if ((frame.PacketType & ProxyFlag) != 0)
@@ -259,6 +263,8 @@ namespace Devices
                 yield break;
             }
 
+            if (frame.Destination != null && !frame.Destination.SequenceEqual(Mac))
+                yield break;
             var answer = new Frame { VersionMajor = VersionMajor, VersionMinor = VersionMinor, PacketType = 1, RequestId = frame.RequestId, Source = Mac };
             var after = new List<Action>();
             foreach (var variable in frame.Variables)

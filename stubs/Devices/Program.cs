@@ -3,7 +3,8 @@
 //   Devices KIND key=value ... [KIND key=value ...]...
 // KIND: hartip (HART-IP device on UDP 5094), eip (EtherNet/IP device on UDP 44818),
 // moxa (Moxa device server on UDP 4800), panosrest (the REST API of a Panos device on HTTP),
-// alrotec (ALROTEC device on UDP 25062; a proxy device with relay=...).
+// alrotec (ALROTEC device on UDP 25062; a proxy device with relay=...), dgw (diagnostic gateway,
+// ALROTEC and Hessian on TCP 25064, relay=...).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -36,6 +37,11 @@ namespace Devices
                     case "eip": device = Started(new EthernetIpDevice(settings)); break;
                     case "moxa": device = Started(new MoxaDeviceServer(settings)); break;
                     case "alrotec": device = Started(new AlrotecFieldDevice(settings)); break;
+                    case "dgw":
+                        var gateway = new DiagnosticGateway(settings);
+                        gateway.Start();
+                        device = gateway;
+                        break;
                     default:
                         Console.Error.WriteLine("Unknown device kind: " + kind);
                         return 2;

@@ -13,6 +13,7 @@ namespace Devices
 
         public Settings(params string[] pairs)
         {
+            Pairs = pairs;
             foreach (string pair in pairs)
             {
                 int split = pair.IndexOf('=');
@@ -21,6 +22,9 @@ namespace Devices
                 values[pair.Substring(0, split)] = pair.Substring(split + 1);
             }
         }
+
+        /// <summary>The key=value pairs as given.</summary>
+        public string[] Pairs { get; private set; }
 
         public string Get(string key, string defaultValue)
         {

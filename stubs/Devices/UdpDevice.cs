@@ -29,7 +29,7 @@ namespace Devices
         /// <summary>While set, the device receives but does not answer (switched off, rebooting).</summary>
         public bool Silent { get; set; }
 
-        public void Start()
+        public virtual void Start()
         {
             broadcastSocket = OpenSocket(IPAddress.Any);
             ownSocket = OpenSocket(Address);
