@@ -487,7 +487,7 @@ namespace DrataZa
 										rest.IPAddress = newAddress;
 									}
 
-									IRestResponse response = rest.RestClient.Execute(new RestRequest(Method.OPTIONS));
+									IRestResponse response = rest.RestClient.Execute(new RestRequest(Method.OPTIONS, ""));
 									if (response.IsSuccessful)
 										break;
 								}
@@ -818,7 +818,7 @@ namespace DrataZa
 			CommTaskAuthenticate taskAuthenticate = (commTask as CommTaskAuthenticate);
 
 			// Check if login was cancelled by user
-			LorvonorAuthenticateResult authResult = LorvonorAuthenticateResult.Ok;
+			LorvonorAuthenticateResult authResult = LorvonorAuthenticateResult.Aborted;
 			CommResultAuthentication authResultData = null;
 			if (!commTask.Canceled)
 			{
@@ -831,6 +831,7 @@ namespace DrataZa
 				if (result.IsSuccessful)
 				{
 					Log.Info(this, string.Format("Authentication successful ({0}:{1})", restProtocol.Value, restPort.Value));
+					authResult = LorvonorAuthenticateResult.Ok;
 					authResultData = result as CommResultAuthentication;
 				}
 				else if (result.ErrorCode == ErrorCode.CommTaskCanceled)

@@ -4,7 +4,7 @@
 // KIND: hartip (HART-IP device on UDP 5094), eip (EtherNet/IP device on UDP 44818),
 // moxa (Moxa device server on UDP 4800), panosrest (the REST API of a Panos device on HTTP),
 // alrotec (ALROTEC device on UDP 25062; a proxy device with relay=...), dgw (diagnostic gateway,
-// ALROTEC and Hessian on TCP 25064, relay=...).
+// ALROTEC and Hessian on TCP 25064, relay=...), panos (Panos device: alrotec and panosrest on one address).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -37,6 +37,11 @@ namespace Devices
                     case "eip": device = Started(new EthernetIpDevice(settings)); break;
                     case "moxa": device = Started(new MoxaDeviceServer(settings)); break;
                     case "alrotec": device = Started(new AlrotecFieldDevice(settings)); break;
+                    case "panos":
+                        var panos = new PanosFieldDevice(settings);
+                        panos.Start();
+                        device = panos;
+                        break;
                     case "dgw":
                         var gateway = new DiagnosticGateway(settings);
                         gateway.Start();

@@ -122,7 +122,7 @@ namespace DrataZa.RestAPIs
             /// <summary>
             /// To query the properties provided by the interface.
             /// </summary>
-            [AllowedByRole( EUserRole.None, EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
+            [AllowedByRoleAttribute( EUserRole.None, EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
             Authentication.Properties GetProperties();
 
             /// <summary>
@@ -137,7 +137,7 @@ namespace DrataZa.RestAPIs
             /// return the number of seconds until the next login attempt will be accepted, where this timer will increase with each failed attempt
             /// up to a maximum of 'login_timeout_secs' before resetting after a successful attempt.
             /// </summary>
-            [AllowedByRole( EUserRole.None )]
+            [AllowedByRoleAttribute( EUserRole.None )]
             Authentication.LoginResult Login( string username, string password );
 
 
@@ -145,20 +145,20 @@ namespace DrataZa.RestAPIs
             /// Renews a token from the token that is included in the HTTP request. Only valid for users with the VALID role. The token returned from this
             /// function must be used for further communication as the previous token is invalidated. The lifetime of the session is extended by this operation.
             /// </summary>
-            [AllowedByRole( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
+            [AllowedByRoleAttribute( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
             string Renew();
 
             /// <summary>
             /// Renews a token from the token that is included in the HTTP request. Only valid for users with the VALID role. The token returned from this
             /// function must be used for further communication as the previous token is invalidated. The lifetime of the session is extended by this operation.
             /// </summary>
-            [AllowedByRole( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
+            [AllowedByRoleAttribute( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
             string RenewDuration( UInt32 duration );
 
             /// <summary>
             /// Needs to be called by a user to permit a connecting user of resources created by other users. After this call the session is invalid.
             /// </summary>
-            [AllowedByRole( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
+            [AllowedByRoleAttribute( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
             void Logout( ELogoutType logout_type );
 
             /// <summary>
@@ -169,7 +169,7 @@ namespace DrataZa.RestAPIs
             /// This method is only valid once, the user manager will return an error if this method is used a second time.
             /// After exceeding the number of characters an error occurs.
             /// </summary>
-            [AllowedByRole( EUserRole.None )]
+            [AllowedByRoleAttribute( EUserRole.None )]
             Authentication.EResult SetInitialUser( string username, string name, string description, string password );
         }
     }

@@ -126,7 +126,7 @@ namespace DrataZa.RestAPIs
             /// <summary>
             /// To query the model information provided by the interface.
             /// </summary>
-            [AllowedByRole( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
+            [AllowedByRoleAttribute( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
             Properties GetProperties();
 
             /// <summary>
@@ -156,7 +156,7 @@ namespace DrataZa.RestAPIs
             /// <summary>
             /// Get SystemInformationProperties
             /// </summary>
-            [AllowedByRole( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
+            [AllowedByRoleAttribute( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
             DeviceInformation.SystemInformationProperties GetProperties();
 
             /// <summary>
@@ -221,7 +221,7 @@ namespace DrataZa.RestAPIs
             /// <summary>
             /// To query the information on the interface.
             /// </summary>
-            [AllowedByRole( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
+            [AllowedByRoleAttribute( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
             ProfinetProperties GetProperties();
         }
 
@@ -233,7 +233,7 @@ namespace DrataZa.RestAPIs
             /// <summary>
             /// To query the information on the interface.
             /// </summary>
-            [AllowedByRole( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
+            [AllowedByRoleAttribute( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
             IoInfoProperties GetProperties();
         }
 

@@ -34,10 +34,10 @@ namespace DrataZa.RestAPIs
             /// <summary>
             /// Any logged-in role may read, but not EUserRole.None.
             /// </summary>
-            [AllowedByRole( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
+            [AllowedByRoleAttribute( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
             Properties GetProperties();
 
-            [AllowedByRole( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
+            [AllowedByRoleAttribute( EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer, EUserRole.Observer )]
             UInt32 GetDeviceStatus();
         }
     }

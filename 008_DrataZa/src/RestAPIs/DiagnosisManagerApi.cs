@@ -1,6 +1,6 @@
 namespace DrataZa.RestAPIs
 {
-    using DiagnosisManager;
+    using static DrataZa.RestAPIs.DiagnosisManager;
     using LORVINOR.FT.Communication.Rest;
 
     /// <summary>

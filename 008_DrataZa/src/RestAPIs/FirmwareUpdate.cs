@@ -21,6 +21,7 @@ namespace DrataZa.RestAPIs
         {
             /** lib FW update success */
             success = 0,
+            OK = success,
             /** invalid file or other invalid parameter */
             invalid,
             /** file already locked by different user */
@@ -136,34 +137,34 @@ namespace DrataZa.RestAPIs
         /// </summary>
         public interface IFirmwareUpdate : IPanosRestApiBase
         {
-            [AllowedByRole(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
+            [AllowedByRoleAttribute(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
             FwupStartSessionResults StartSession(UInt64 file_size, string filename);
 
-            [AllowedByRole(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
+            [AllowedByRoleAttribute(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
             EResult UploadChunk(UInt64 session_id, UInt64 range_start, IList<byte> data);
 
-            [AllowedByRole(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
+            [AllowedByRoleAttribute(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
             EResult UploadChunkBase64(UInt64 session_id, UInt64 range_start, string data_base64);
 
-            [AllowedByRole(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
+            [AllowedByRoleAttribute(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
             FwupUploadCompleteResults UploadComplete(UInt64 session_id);
 
-            [AllowedByRole(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
+            [AllowedByRoleAttribute(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
             EResult Update(UInt64 session_id);
 
-            [AllowedByRole(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
+            [AllowedByRoleAttribute(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
             EResult Keepalive(UInt64 session_id);
 
-            [AllowedByRole(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
+            [AllowedByRoleAttribute(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
             EResult CloseSession(UInt64 session_id);
 
-            [AllowedByRole(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
+            [AllowedByRoleAttribute(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
             FwupUpdateResults GetLastUpdateResults();
 
-            [AllowedByRole(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
+            [AllowedByRoleAttribute(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
             void ClearLastUpdateResults();
 
-            [AllowedByRole(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
+            [AllowedByRoleAttribute(EUserRole.Admin, EUserRole.Engineer, EUserRole.Maintainer)]
             FwupStartSessionResults StartSessionLocal(string update_file_path, bool allow_move);
         }
     }

@@ -48,7 +48,7 @@ namespace DrataZa
     /// </summary>
     public interface IPanosRestApiBase
     {
-        [RestAPIs.AllowedByRole(RestAPIs.EUserRole.Admin, RestAPIs.EUserRole.Engineer, RestAPIs.EUserRole.Maintainer, RestAPIs.EUserRole.Observer)]
+        [RestAPIs.AllowedByRoleAttribute(RestAPIs.EUserRole.Admin, RestAPIs.EUserRole.Engineer, RestAPIs.EUserRole.Maintainer, RestAPIs.EUserRole.Observer)]
         RestAPIs.Permissions GetPermissions();
     }
 }

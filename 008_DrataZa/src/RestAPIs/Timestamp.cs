@@ -17,7 +17,7 @@ namespace DrataZa.RestAPIs
         {
             var ts = "not implemented";
             // Only the label depends on quality. The value text is fixed.
-            return ( quality == ETimestampQuality.BootSeconds ) ? "Uptime: " + ts.ToString() : "WallClock: " + ts.ToString();
+            return ( quality == ETimestampQuality.NotSynced ) ? "Uptime: " + ts.ToString() : "WallClock: " + ts.ToString();
         }
     }
 }

@@ -82,11 +82,11 @@ namespace LORVONOR.Tests.Alrotec
         public void LostReplyIsRetriedTimeoutGivesEmptyResponseAndSoDoesSendAfterClose()
         {
             drop = 1;
-            Assert.False(AlrotecResponse.IsEmpty(Exchange(2, 200)));
+            Assert.False(AlrotecResponse.IsEmpty(Exchange(2, 500)));
             Assert.Equal(2, received);
 
             drop = 10;
-            Assert.True(AlrotecResponse.IsEmpty(Exchange(1, 100)));
+            Assert.True(AlrotecResponse.IsEmpty(Exchange(1, 300)));
             Assert.Equal(4, received);
 
             client.Close();

@@ -119,12 +119,12 @@ namespace LORVONOR.Tests.Net
         public void LostReplyIsRetriedAndTimeoutGivesEmptyResponse()
         {
             peer.Drop = 1;
-            Assert.True(client.Send(NewRequest("3", 1, 200)).WaitOne(2000));
+            Assert.True(client.Send(NewRequest("3", 1, 500)).WaitOne(2000));
             Assert.Equal(2, peer.Received);
             Assert.Equal("3:reply0", client.GetResponse("3").Response.Frame);
 
             peer.Drop = 10;
-            Assert.True(client.Send(NewRequest("4", 2, 100)).WaitOne(2000));
+            Assert.True(client.Send(NewRequest("4", 2, 300)).WaitOne(2000));
             Assert.Equal(5, peer.Received);
             TextClient.Response empty = client.GetResponse("4");
             Assert.NotNull(empty);

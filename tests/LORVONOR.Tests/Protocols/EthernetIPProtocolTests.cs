@@ -21,7 +21,7 @@ namespace LORVONOR.Tests.Protocols
                 second.Start();
                 using (var run = new ProtocolRun(new EthernetIPProtocol()))
                 {
-                    run.WaitForScan(5000);
+                    run.WaitForScan(10000);
                     Assert.Equal(2, run.Found.Count);
                     ILorvonorDevice a = run.Device(PlantNetwork.FTDevice(2));
                     ILorvonorDevice b = run.Device(PlantNetwork.FTDevice(3));

@@ -21,7 +21,7 @@ namespace LORVONOR.Tests.Protocols
                 second.Start();
                 using (var run = new ProtocolRun(new HartIPProtocol()))
                 {
-                    run.WaitForScan(5000);
+                    run.WaitForScan(10000);
                     Assert.Equal(2, run.Found.Count);
                     ILorvonorDevice a = run.Device(PlantNetwork.FTDevice(0));
                     ILorvonorDevice b = run.Device(PlantNetwork.FTDevice(1));

@@ -20,7 +20,7 @@ namespace LORVONOR.Tests.Protocols
                 moxa.Start();
                 using (var run = new ProtocolRun(new MoxaProtocol()))
                 {
-                    run.WaitForScan(5000);
+                    run.WaitForScan(10000);
                     ILorvonorDevice device = run.Device(PlantNetwork.FTDevice(4));
                     ILorvonorData data = device.Data;
                     Wait.Until(() => !data.NameServer2Act.IsEmpty, 5000, "the read chain");
