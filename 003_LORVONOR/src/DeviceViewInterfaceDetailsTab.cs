@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using LORVINOR.FT.Components.GUI;
-using LORVINOR.FT.Components.GUI.Aspects;
 using PFCoDIA.Components.GUI.NativeControls;
 using PFCoDIA.Components.GUI.NativeControls.AdvancedTooltip;
 using PFCoDIA.Components.GUI.NativeControls.BaseControls;

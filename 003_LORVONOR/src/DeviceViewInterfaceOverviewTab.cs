@@ -1,15 +1,11 @@
 using System.Drawing;
 using System.Windows.Forms;
 using LORVINOR.FT.Net;
-using LORVINOR.FT.Net.Identification.Lldp;
-using LORVINOR.FT.Net.Stacks;
-using LORVINOR.FT.Net.PortStatistics;
 using PFCoDIA.Components.GUI.NativeControls;
 using PFCoDIA.Components.GUI.NativeControls.AdvancedTooltip;
 using PFCoDIA.Components.GUI.NativeControls.BaseControls;
 using System.ComponentModel;
 using LorvonorCore;
-using LorvonorCore.Util;
 using System.Text;
 
 namespace LORVONOR

@@ -8,8 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 using LorvonorCore;
-using PrireLin.Components.GUI.NativeControls;
-using PrireLin.Debugging;
+using PFCoDIA.Components.GUI.NativeControls;
 
 namespace LORVONOR
 {
@@ -48,7 +47,7 @@ namespace LORVONOR
 		private AdvancedLabel				labelUpdateStep;
 		private AdvancedButton				buttonSelectFirmwareFile;
 		private IEnumerable<ILorvonorDevice>	devicesToUpdate;
-		private IndexedListDictionary		devices					= new PrireLin.Components.GUI.NativeControls.IndexedListDictionary();
+		private IndexedListDictionary		devices					= new PFCoDIA.Components.GUI.NativeControls.IndexedListDictionary();
 		private OpenFileDialog				dialogOpenFirmwareFile;
 		private ListView					listviewDevicesFileStatus;
 		private ColumnHeader				columnSerial;
@@ -77,7 +76,7 @@ namespace LORVONOR
 		private AdvancedPanel				panelFirmwareFile;
 		private AdvancedPanel				panelCompletedSuccessfully;
 		private AdvancedPanel				panelCompletedFailed;
-		private AdvancedTooltip.AdvancedTooltip advancedTooltip;
+		private PFCoDIA.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltip advancedTooltip;
 		private System.ComponentModel.IContainer components;
 
 		#endregion
@@ -154,7 +153,7 @@ namespace LORVONOR
 
 			this.devicesToUpdate												= devicesToUpdate;
 
-			(panelFirmwareFile.LayoutEngine as PrireLin.Components.GUI.NativeControls.Classes.AdvancedLayoutEngine).BeforeSettingBounds += new EventHandler<PrireLin.Components.GUI.NativeControls.Classes.AdvancedLayoutEngine.BeforeSettingBoundsEventArgs>(FWUpdateDialog_BeforeSettingBounds);
+			(panelFirmwareFile.LayoutEngine as PFCoDIA.Components.GUI.NativeControls.Classes.AdvancedLayoutEngine).BeforeSettingBounds += new EventHandler<PFCoDIA.Components.GUI.NativeControls.Classes.AdvancedLayoutEngine.BeforeSettingBoundsEventArgs>(FWUpdateDialog_BeforeSettingBounds);
 		}
 
 		#endregion
@@ -181,7 +180,7 @@ namespace LORVONOR
 			return base.ShowDialog(owner);
 		}
 
-		void FWUpdateDialog_BeforeSettingBounds( object sender, PrireLin.Components.GUI.NativeControls.Classes.AdvancedLayoutEngine.BeforeSettingBoundsEventArgs e )
+		void FWUpdateDialog_BeforeSettingBounds( object sender, PFCoDIA.Components.GUI.NativeControls.Classes.AdvancedLayoutEngine.BeforeSettingBoundsEventArgs e )
 		{
 			if ( e.Control == labelFirmwareFileValue ) {
 				// Centers the file label vertically in its panel when it is shorter. For example,
@@ -519,46 +518,46 @@ namespace LORVONOR
 		{
 			this.components = new System.ComponentModel.Container();
 			var resources = new System.ComponentModel.ComponentResourceManager(typeof(FWUpdateDialog));
-			this.progressbarOverallProgress = new PrireLin.Components.GUI.NativeControls.AdvancedProgressBar();
-			this.seperatorActionArea = new PrireLin.Components.GUI.NativeControls.Seperator();
-			this.buttonStart = new PrireLin.Components.GUI.NativeControls.AdvancedButton();
-			this.buttonClose = new PrireLin.Components.GUI.NativeControls.AdvancedButton();
-			this.buttonCancel = new PrireLin.Components.GUI.NativeControls.AdvancedButton();
-			this.labelOverallProgress = new PrireLin.Components.GUI.NativeControls.AdvancedLabel();
-			this.pictureboxCompletedFailed = new PrireLin.Components.GUI.NativeControls.AdvancedPictureBox();
-			this.labelCompletedSuccessfully = new PrireLin.Components.GUI.NativeControls.AdvancedLabel();
-			this.labelCompletedFailed = new PrireLin.Components.GUI.NativeControls.AdvancedLabel();
-			this.seperatorDialogBar = new PrireLin.Components.GUI.NativeControls.Seperator();
-			this.labelUpdateStep = new PrireLin.Components.GUI.NativeControls.AdvancedLabel();
-			this.pictureboxDownloadAnimation = new PrireLin.Components.GUI.NativeControls.APNGPictureBox();
-			this.panelProgressPage = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
+			this.progressbarOverallProgress = new PFCoDIA.Components.GUI.NativeControls.AdvancedProgressBar();
+			this.seperatorActionArea = new PFCoDIA.Components.GUI.NativeControls.Seperator();
+			this.buttonStart = new PFCoDIA.Components.GUI.NativeControls.AdvancedButton();
+			this.buttonClose = new PFCoDIA.Components.GUI.NativeControls.AdvancedButton();
+			this.buttonCancel = new PFCoDIA.Components.GUI.NativeControls.AdvancedButton();
+			this.labelOverallProgress = new PFCoDIA.Components.GUI.NativeControls.AdvancedLabel();
+			this.pictureboxCompletedFailed = new PFCoDIA.Components.GUI.NativeControls.AdvancedPictureBox();
+			this.labelCompletedSuccessfully = new PFCoDIA.Components.GUI.NativeControls.AdvancedLabel();
+			this.labelCompletedFailed = new PFCoDIA.Components.GUI.NativeControls.AdvancedLabel();
+			this.seperatorDialogBar = new PFCoDIA.Components.GUI.NativeControls.Seperator();
+			this.labelUpdateStep = new PFCoDIA.Components.GUI.NativeControls.AdvancedLabel();
+			this.pictureboxDownloadAnimation = new PFCoDIA.Components.GUI.NativeControls.APNGPictureBox();
+			this.panelProgressPage = new PFCoDIA.Components.GUI.NativeControls.AdvancedPanel();
 			this.listviewDeviceProgress = new System.Windows.Forms.ListView();
 			this.columnheaderProgressIcon = new System.Windows.Forms.ColumnHeader();
 			this.columnheaderProgressTag = new System.Windows.Forms.ColumnHeader();
 			this.columnheaderProgressSerial = new System.Windows.Forms.ColumnHeader();
 			this.columnheaderProgressPercentage = new System.Windows.Forms.ColumnHeader();
 			this.columnheaderProgressStep = new System.Windows.Forms.ColumnHeader();
-			this.panelStartPage = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
+			this.panelStartPage = new PFCoDIA.Components.GUI.NativeControls.AdvancedPanel();
 			this.listviewDevicesFileStatus = new System.Windows.Forms.ListView();
 			this.columnStatusIcon = new System.Windows.Forms.ColumnHeader();
 			this.columnTag = new System.Windows.Forms.ColumnHeader();
 			this.columnSerial = new System.Windows.Forms.ColumnHeader();
 			this.columnFileVersion = new System.Windows.Forms.ColumnHeader();
 			this.columnDescription = new System.Windows.Forms.ColumnHeader();
-			this.panelFirmwareFile = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
-			this.buttonSelectFirmwareFile = new PrireLin.Components.GUI.NativeControls.AdvancedButton();
-			this.labelFirmwareFileValue = new PrireLin.Components.GUI.NativeControls.AdvancedLabel();
-			this.panelFinalPage = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
-			this.panelCompletedFailed = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
+			this.panelFirmwareFile = new PFCoDIA.Components.GUI.NativeControls.AdvancedPanel();
+			this.buttonSelectFirmwareFile = new PFCoDIA.Components.GUI.NativeControls.AdvancedButton();
+			this.labelFirmwareFileValue = new PFCoDIA.Components.GUI.NativeControls.AdvancedLabel();
+			this.panelFinalPage = new PFCoDIA.Components.GUI.NativeControls.AdvancedPanel();
+			this.panelCompletedFailed = new PFCoDIA.Components.GUI.NativeControls.AdvancedPanel();
 			this.listviewDeviceResults = new System.Windows.Forms.ListView();
 			this.columnheaderResultsStatus = new System.Windows.Forms.ColumnHeader();
 			this.columnheaderResultsTag = new System.Windows.Forms.ColumnHeader();
 			this.columnheaderResultsSerial = new System.Windows.Forms.ColumnHeader();
 			this.columnheaderResultsDetails = new System.Windows.Forms.ColumnHeader();
-			this.panelCompletedSuccessfully = new PrireLin.Components.GUI.NativeControls.AdvancedPanel();
-			this.pictureboxCompletedSuccessfully = new PrireLin.Components.GUI.NativeControls.AdvancedPictureBox();
+			this.panelCompletedSuccessfully = new PFCoDIA.Components.GUI.NativeControls.AdvancedPanel();
+			this.pictureboxCompletedSuccessfully = new PFCoDIA.Components.GUI.NativeControls.AdvancedPictureBox();
 			this.dialogOpenFirmwareFile = new System.Windows.Forms.OpenFileDialog();
-			this.advancedTooltip = new PrireLin.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltip(this.components);
+			this.advancedTooltip = new PFCoDIA.Components.GUI.NativeControls.AdvancedTooltip.AdvancedTooltip(this.components);
 			this.seperatorActionArea.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)(this.pictureboxCompletedFailed)).BeginInit();
 			this.seperatorDialogBar.SuspendLayout();
@@ -584,7 +583,7 @@ namespace LORVONOR
 			// seperatorActionArea
 			// 
 			this.seperatorActionArea.AutoSize = true;
-			this.seperatorActionArea.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
+			this.seperatorActionArea.AutoSizeDirection = PFCoDIA.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.seperatorActionArea.Controls.Add(this.buttonStart);
 			this.seperatorActionArea.Controls.Add(this.buttonClose);
 			this.seperatorActionArea.Controls.Add(this.buttonCancel);
@@ -626,9 +625,9 @@ namespace LORVONOR
 			// 
 			this.advancedTooltip.SetAdvancedTooltipClientDetected(this.labelOverallProgress, true);
 			this.labelOverallProgress.AutoSize = true;
-			this.labelOverallProgress.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
+			this.labelOverallProgress.AutoSizeDirection = PFCoDIA.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.labelOverallProgress.Dock = System.Windows.Forms.DockStyle.Top;
-			this.labelOverallProgress.Ellipsis = PrireLin.Components.GUI.NativeControls.AdvancedLabelEllipsis.End;
+			this.labelOverallProgress.Ellipsis = PFCoDIA.Components.GUI.NativeControls.AdvancedLabelEllipsis.End;
 			this.labelOverallProgress.ForceSingleLine = true;
 			this.labelOverallProgress.Location = new System.Drawing.Point(8, 36);
 			this.labelOverallProgress.Margin = new System.Windows.Forms.Padding(0, 0, 0, 16);
@@ -651,7 +650,7 @@ namespace LORVONOR
 			// 
 			this.advancedTooltip.SetAdvancedTooltipClientDetected(this.labelCompletedSuccessfully, true);
 			this.labelCompletedSuccessfully.AutoSize = true;
-			this.labelCompletedSuccessfully.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
+			this.labelCompletedSuccessfully.AutoSizeDirection = PFCoDIA.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.labelCompletedSuccessfully.Dock = System.Windows.Forms.DockStyle.Top;
 			this.labelCompletedSuccessfully.Location = new System.Drawing.Point(32, 8);
 			this.labelCompletedSuccessfully.Margin = new System.Windows.Forms.Padding(32, 8, 0, 0);
@@ -663,7 +662,7 @@ namespace LORVONOR
 			// 
 			this.advancedTooltip.SetAdvancedTooltipClientDetected(this.labelCompletedFailed, true);
 			this.labelCompletedFailed.AutoSize = true;
-			this.labelCompletedFailed.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
+			this.labelCompletedFailed.AutoSizeDirection = PFCoDIA.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.labelCompletedFailed.Dock = System.Windows.Forms.DockStyle.Top;
 			this.labelCompletedFailed.Location = new System.Drawing.Point(32, 8);
 			this.labelCompletedFailed.Margin = new System.Windows.Forms.Padding(32, 8, 0, 8);
@@ -674,7 +673,7 @@ namespace LORVONOR
 			// seperatorDialogBar
 			// 
 			this.seperatorDialogBar.AutoSize = true;
-			this.seperatorDialogBar.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
+			this.seperatorDialogBar.AutoSizeDirection = PFCoDIA.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.seperatorDialogBar.BackColor = System.Drawing.SystemColors.Window;
 			this.seperatorDialogBar.Controls.Add(this.labelUpdateStep);
 			this.seperatorDialogBar.Controls.Add(this.pictureboxDownloadAnimation);
@@ -690,9 +689,9 @@ namespace LORVONOR
 			// 
 			this.advancedTooltip.SetAdvancedTooltipClientDetected(this.labelUpdateStep, true);
 			this.labelUpdateStep.AutoSize = true;
-			this.labelUpdateStep.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
+			this.labelUpdateStep.AutoSizeDirection = PFCoDIA.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.labelUpdateStep.Dock = System.Windows.Forms.DockStyle.Top;
-			this.labelUpdateStep.Ellipsis = PrireLin.Components.GUI.NativeControls.AdvancedLabelEllipsis.End;
+			this.labelUpdateStep.Ellipsis = PFCoDIA.Components.GUI.NativeControls.AdvancedLabelEllipsis.End;
 			this.labelUpdateStep.ForceSingleLine = true;
 			this.labelUpdateStep.Location = new System.Drawing.Point(16, 16);
 			this.labelUpdateStep.Margin = new System.Windows.Forms.Padding(0, 0, 32, 0);
@@ -823,7 +822,7 @@ namespace LORVONOR
 			// panelFirmwareFile
 			// 
 			this.panelFirmwareFile.AutoSize = true;
-			this.panelFirmwareFile.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
+			this.panelFirmwareFile.AutoSizeDirection = PFCoDIA.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.panelFirmwareFile.Controls.Add(this.buttonSelectFirmwareFile);
 			this.panelFirmwareFile.Controls.Add(this.labelFirmwareFileValue);
 			this.panelFirmwareFile.Dock = System.Windows.Forms.DockStyle.Top;
@@ -845,9 +844,9 @@ namespace LORVONOR
 			// 
 			this.advancedTooltip.SetAdvancedTooltipClientDetected(this.labelFirmwareFileValue, true);
 			this.labelFirmwareFileValue.AutoSize = true;
-			this.labelFirmwareFileValue.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
+			this.labelFirmwareFileValue.AutoSizeDirection = PFCoDIA.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.labelFirmwareFileValue.Dock = System.Windows.Forms.DockStyle.Top;
-			this.labelFirmwareFileValue.Ellipsis = PrireLin.Components.GUI.NativeControls.AdvancedLabelEllipsis.End;
+			this.labelFirmwareFileValue.Ellipsis = PFCoDIA.Components.GUI.NativeControls.AdvancedLabelEllipsis.End;
 			this.labelFirmwareFileValue.ForceSingleLine = true;
 			this.labelFirmwareFileValue.Location = new System.Drawing.Point(172, 0);
 			this.labelFirmwareFileValue.Margin = new System.Windows.Forms.Padding(172, 0, 0, 0);
@@ -919,7 +918,7 @@ namespace LORVONOR
 			// panelCompletedSuccessfully
 			// 
 			this.panelCompletedSuccessfully.AutoSize = true;
-			this.panelCompletedSuccessfully.AutoSizeDirection = PrireLin.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
+			this.panelCompletedSuccessfully.AutoSizeDirection = PFCoDIA.Components.GUI.NativeControls.AutoSizeDirection.Vertical;
 			this.panelCompletedSuccessfully.Controls.Add(this.pictureboxCompletedSuccessfully);
 			this.panelCompletedSuccessfully.Controls.Add(this.labelCompletedSuccessfully);
 			this.panelCompletedSuccessfully.Dock = System.Windows.Forms.DockStyle.Top;

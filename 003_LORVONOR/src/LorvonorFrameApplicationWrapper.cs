@@ -6,7 +6,6 @@ using System.Reflection;
 using PFCoDIA.Components.GUI.NativeControls;
 
 using LorvonorCore;
-using LORVONOR.Properties;
 
 namespace LORVONOR
 {

@@ -13,7 +13,6 @@ using LORVINOR.FT.Net.NetworkInterfaceManager;
 
 using PFCoDIA.Components.GUI.NativeControls;
 using PFCoDIA.Components.GUI.NativeControls.Classes;
-using PFCoDIA.Components.GUI.NativeControls.Dialogs;
 using PFCoDIA.Components.GUI.Xceed;
 using Xceed.Grid;
 
@@ -240,19 +239,19 @@ namespace LORVONOR
                 {
                     foreach (XmlConfiguration.IAction currAction in customActions)
                     {
-                        ToolStripMenuItem ctxmenuitem = new ToolStripMenuItem();
+                        ToolStripMenuItem ctxmenuitemCustomAction = new ToolStripMenuItem();
                         // A configured action without help text keeps the menu item's default
                         // tooltip.
                         if (!String.IsNullOrEmpty(currAction.Help))
-                            ctxmenuitem.ToolTipText = currAction.Help;
-                        this.contextmenuCustomActions.Items.Add(ctxmenuitem);
+                            ctxmenuitemCustomAction.ToolTipText = currAction.Help;
+                        this.contextmenuCustomActions.Items.Add(ctxmenuitemCustomAction);
 
-                        UIAction uia = UIAction.Create(currAction.Caption, null, true, this.actionExecuteCustomAction_Execute, ctxmenuitem);
+                        UIAction uia = UIAction.Create(currAction.Caption, null, true, this.actionExecuteCustomAction_Execute, ctxmenuitemCustomAction);
                         // The configured action is stored on the UIAction, and the UIAction on the
                         // menu item, so the shared execute handler can find out which configured
                         // action was chosen.
                         uia.Tag = currAction;
-                        ctxmenuitem.Tag = uia;
+                        ctxmenuitemCustomAction.Tag = uia;
                     }
 
                     this.ctxmenuitemCustomActions.Visible = true;

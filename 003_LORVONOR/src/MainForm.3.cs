@@ -16,9 +16,6 @@ using EvlaDor;
 using DorsaNor;
 using WeldaVio;
 using DrataZa;
-using AlrotecNsf = LorvonorAlrotecProtocol.Nsf;
-using AlrotecDause = LorvonorAlrotecProtocol.Dause;
-using LorvonorAlrotecProtocol.MsgParse;
 using Xceed.Grid;
 using Xceed.Grid.Collections;
 

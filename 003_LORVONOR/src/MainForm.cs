@@ -14,11 +14,9 @@ using PFCoDIA.Components.GUI.NativeControls;
 using PFCoDIA.Components.GUI.NativeControls.Classes;
 using PFCoDIA.Components.GUI.Xceed.Grid;
 using LorvonorCore;
-using Xceed.Editors;
 using Xceed.Grid;
 using System.Xml.Serialization;
 using System.Xml.Schema;
-using LorvonorDeviceManager;
 using System.Security.Principal;
 
 namespace LORVONOR

@@ -1,6 +1,7 @@
 // Stand-in (not part of the program): the UDP side every device stand-in shares. It listens for
-// broadcasts on the protocol's port (0.0.0.0, shared with the other stand-ins of that protocol)
-// and for unicasts on its own address, and answers from its own address.
+// broadcasts on the protocol's port (bound to 255.255.255.255, shared with the other stand-ins of
+// that protocol, so that a unicast to an address no stand-in holds reaches none of them) and for
+// unicasts on its own address, and answers from its own address.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -31,7 +32,7 @@ namespace Devices
 
         public virtual void Start()
         {
-            broadcastSocket = OpenSocket(IPAddress.Any);
+            broadcastSocket = OpenSocket(IPAddress.Broadcast);
             ownSocket = OpenSocket(Address);
             thread = new Thread(ReceiveLoop) { IsBackground = true, Name = GetType().Name + " " + Address };
             thread.Start();

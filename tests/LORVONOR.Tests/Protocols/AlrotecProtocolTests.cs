@@ -13,6 +13,7 @@ using FTIPAddress = LORVINOR.FT.Net.IPAddress;
 
 namespace LORVONOR.Tests.Protocols
 {
+    [Collection("Remote subnet")]
     public class AlrotecProtocolTests
     {
         internal static AlrotecFieldDevice Device(IPAddress address, string serial, params string[] settings)

@@ -10,6 +10,8 @@ using FTIPAddress = LORVINOR.FT.Net.IPAddress;
 
 namespace LORVONOR.Tests.Protocols
 {
+    // The remote subnet is shared: a gateway of one test would also show another's remote devices.
+    [Collection("Remote subnet")]
     public class AlrotecRemoteSubnetTests
     {
         [Fact]
