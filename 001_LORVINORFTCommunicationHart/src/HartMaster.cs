@@ -257,7 +257,6 @@ namespace LORVINOR.FT.Communication.Hart
             serialPort = new System.IO.Ports.SerialPort(comPort, baudRate, parity, dataBits, stopBits);
             serialPort.Handshake = handShake;
             serialPort.Encoding = Encoding.ASCII;
-            serialPort.ReceivedBytesThreshold = 1;
             serialPort.Open();
 
             stopThread = false;

@@ -14,27 +14,20 @@ namespace Devices
         public const int Port = 5094;
         private static readonly byte[] DiscoveryGuid = new Guid("4C0F38AC-48AE-4935-B689-8F21F85FC030").ToByteArray();
 
-        /// <summary>
-        /// address, manufacturer (16-bit id), devicetype (expanded, 16 bit), deviceid (24 bit), tag,
-        /// revision (HART major revision: 5 or 7), status (field device status byte).
-        /// </summary>
+        /// <summary>address, and the identity's settings (HartIdentity).</summary>
         public HartIpDevice(Settings settings)
             : base(settings.GetAddress("address", "127.0.0.1"), Port)
         {
-            ManufacturerId = (ushort)settings.GetNumber("manufacturer", 93);
-            DeviceType = (ushort)settings.GetNumber("devicetype", 0xE0A1);
-            DeviceId = settings.GetNumber("deviceid", 0x123456);
-            Tag = settings.Get("tag", "");
-            HartRevision = (byte)settings.GetNumber("revision", 7);
-            Status = (byte)settings.GetNumber("status", 0);
+            Identity = new HartIdentity(settings);
         }
 
-        public ushort ManufacturerId { get; set; }
-        public ushort DeviceType { get; set; }
-        public uint DeviceId { get; set; }
-        public string Tag { get; set; }
-        public byte HartRevision { get; set; }
-        public byte Status { get; set; }
+        public HartIdentity Identity { get; private set; }
+
+        public string Tag
+        {
+            get { return Identity.Tag; }
+            set { Identity.Tag = value; }
+        }
 
         protected override IEnumerable<byte[]> Answer(byte[] request, IPEndPoint sender, bool broadcast)
         {
@@ -53,15 +46,9 @@ namespace Devices
             payload.Write(Address.GetAddressBytes(), 0, 4);
             payload.Write(new byte[12], 0, 12);
             WriteBigEndian(payload, Port);
-            WriteBlock(payload, 0, Command0Data());
-            if (HartRevision >= 6)
-            {
-                byte[] tag = new byte[32];
-                byte[] text = Encoding.GetEncoding("ISO-8859-1").GetBytes(Tag);
-                for (int i = 0; i < tag.Length; i++)
-                    tag[i] = i < text.Length ? text[i] : (byte)' ';
-                WriteBlock(payload, 20, tag);
-            }
+            WriteBlock(payload, 0, Identity.Command0Data());
+            if (Identity.HartRevision >= 6)
+                WriteBlock(payload, 20, Identity.Command20Data());
             byte[] payloadBytes = payload.ToArray();
             payloadBytes[18] = (byte)(payloadBytes.Length >> 8);
             payloadBytes[19] = (byte)payloadBytes.Length;
@@ -78,8 +65,49 @@ namespace Devices
             yield return reply.ToArray();
         }
 
+        /// <summary>Command number, byte count (response code and status included), response code, status, data.</summary>
+        private void WriteBlock(Stream stream, int command, byte[] data)
+        {
+            WriteBigEndian(stream, command);
+            stream.WriteByte((byte)(data.Length + 2));
+            stream.WriteByte(0);
+            stream.WriteByte(Identity.Status);
+            stream.Write(data, 0, data.Length);
+        }
+
+        private static void WriteBigEndian(Stream stream, int value)
+        {
+            stream.WriteByte((byte)(value >> 8));
+            stream.WriteByte((byte)value);
+        }
+    }
+
+    /// <summary>
+    /// The identity of a HART device stand-in: manufacturer (16-bit id), devicetype (expanded,
+    /// 16 bit), deviceid (24 bit), tag, revision (HART major revision: 5 or 7), status (field
+    /// device status byte); and the command 0 and 20 data built from it.
+    /// </summary>
+    public class HartIdentity
+    {
+        public HartIdentity(Settings settings)
+        {
+            ManufacturerId = (ushort)settings.GetNumber("manufacturer", 93);
+            DeviceType = (ushort)settings.GetNumber("devicetype", 0xE0A1);
+            DeviceId = settings.GetNumber("deviceid", 0x123456);
+            Tag = settings.Get("tag", "");
+            HartRevision = (byte)settings.GetNumber("revision", 7);
+            Status = (byte)settings.GetNumber("status", 0);
+        }
+
+        public ushort ManufacturerId { get; set; }
+        public ushort DeviceType { get; set; }
+        public uint DeviceId { get; set; }
+        public string Tag { get; set; }
+        public byte HartRevision { get; set; }
+        public byte Status { get; set; }
+
         /// <summary>Command 0 data: the HART 7 layout (22 bytes), or the HART 5 layout (12 bytes).</summary>
-        private byte[] Command0Data()
+        public byte[] Command0Data()
         {
             var data = new List<byte>
             {
@@ -92,20 +120,14 @@ namespace Devices
             return data.ToArray();
         }
 
-        /// <summary>Command number, byte count (response code and status included), response code, status, data.</summary>
-        private void WriteBlock(Stream stream, int command, byte[] data)
+        /// <summary>Command 20 data: the long tag in 32 bytes of ISO 8859-1, padded with spaces.</summary>
+        public byte[] Command20Data()
         {
-            WriteBigEndian(stream, command);
-            stream.WriteByte((byte)(data.Length + 2));
-            stream.WriteByte(0);
-            stream.WriteByte(Status);
-            stream.Write(data, 0, data.Length);
-        }
-
-        private static void WriteBigEndian(Stream stream, int value)
-        {
-            stream.WriteByte((byte)(value >> 8));
-            stream.WriteByte((byte)value);
+            byte[] data = new byte[32];
+            byte[] text = Encoding.GetEncoding("ISO-8859-1").GetBytes(Tag);
+            for (int i = 0; i < data.Length; i++)
+                data[i] = i < text.Length ? text[i] : (byte)' ';
+            return data;
         }
     }
 }

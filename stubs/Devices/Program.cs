@@ -4,7 +4,8 @@
 // KIND: hartip (HART-IP device on UDP 5094), eip (EtherNet/IP device on UDP 44818),
 // moxa (Moxa device server on UDP 4800), panosrest (the REST API of a Panos device on HTTP),
 // alrotec (ALROTEC device on UDP 25062; a proxy device with relay=...), dgw (diagnostic gateway,
-// ALROTEC and Hessian on TCP 25064, relay=...), panos (Panos device: alrotec and panosrest on one address).
+// ALROTEC and Hessian on TCP 25064, relay=...), panos (Panos device: alrotec and panosrest on one address),
+// hartslave (HART device on a serial line, port=...).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -34,6 +35,11 @@ namespace Devices
                         device = rest;
                         break;
                     case "hartip": device = Started(new HartIpDevice(settings)); break;
+                    case "hartslave":
+                        var slave = new HartSlave(settings);
+                        slave.Start();
+                        device = slave;
+                        break;
                     case "eip": device = Started(new EthernetIpDevice(settings)); break;
                     case "moxa": device = Started(new MoxaDeviceServer(settings)); break;
                     case "alrotec": device = Started(new AlrotecFieldDevice(settings)); break;
