@@ -7,9 +7,14 @@ using PFCoDIA.Components.GUI.NativeControls.Classes;
 
 namespace PFCoDIA.Components.GUI.NativeControls
 {
-    /// <summary>The direction in which a control sizes itself to its content.</summary>
+    /// <summary>
+    /// The direction in which a control sizes itself to its content: Both (the default) as WinForms
+    /// does, within MaximumSize; Vertical and Height only its height, at the width it has;
+    /// Horizontal only its width.
+    /// </summary>
     public enum AutoSizeDirection
     {
+        Both,
         Vertical,
         Horizontal,
         Height
@@ -43,8 +48,9 @@ namespace PFCoDIA.Components.GUI.NativeControls
     /// </summary>
     public class AdvancedLabel : Label
     {
-        private AutoSizeDirection autoSizeDirection = AutoSizeDirection.Vertical;
+        private AutoSizeDirection autoSizeDirection;
         private bool copyContextMenuEnabled;
+        private bool autoSize;
 
         public AutoSizeDirection AutoSizeDirection
         {
@@ -81,7 +87,7 @@ namespace PFCoDIA.Components.GUI.NativeControls
         public override bool AutoSize
         {
             get { return base.AutoSize; }
-            set { base.AutoSize = false; AdjustSize(); }
+            set { autoSize = value; base.AutoSize = false; AdjustSize(); }
         }
 
         protected override void OnTextChanged(EventArgs e)
@@ -100,19 +106,27 @@ namespace PFCoDIA.Components.GUI.NativeControls
 
         private void AdjustSize()
         {
-            if (adjusting || Parent == null && !IsHandleCreated)
+            if (!autoSize || adjusting || Parent == null && !IsHandleCreated)
                 return;
             adjusting = true;
             try
             {
+                string text = Text.Length == 0 ? " " : Text;
+                bool oneLine = ForceSingleLine || KeepOneLineOnAutoSize;
+                int maxWidth = MaximumSize.Width > 0 ? MaximumSize.Width : int.MaxValue;
+                int maxHeight = MaximumSize.Height > 0 ? MaximumSize.Height : int.MaxValue;
                 if (autoSizeDirection == AutoSizeDirection.Horizontal)
-                    Width = TextRenderer.MeasureText(Text, Font).Width + Padding.Horizontal + 2;
+                    Width = Math.Min(maxWidth, TextRenderer.MeasureText(text, Font).Width + Padding.Horizontal + 2);
                 else
                 {
-                    int textWidth = Math.Max(1, Width - Padding.Horizontal);
-                    Size text = ForceSingleLine || KeepOneLineOnAutoSize ? TextRenderer.MeasureText(Text.Length == 0 ? " " : Text, Font)
-                        : TextRenderer.MeasureText(Text.Length == 0 ? " " : Text, Font, new Size(textWidth, int.MaxValue), TextFormatFlags.WordBreak);
-                    Height = text.Height + Padding.Vertical;
+                    int width = autoSizeDirection == AutoSizeDirection.Both ? maxWidth : Math.Max(1, Width - Padding.Horizontal);
+                    Size size = oneLine ? TextRenderer.MeasureText(text, Font)
+                        : TextRenderer.MeasureText(text, Font, new Size(width, int.MaxValue), TextFormatFlags.WordBreak);
+                    int height = Math.Min(maxHeight, size.Height + Padding.Vertical);
+                    if (autoSizeDirection == AutoSizeDirection.Both)
+                        Size = new Size(Math.Min(maxWidth, size.Width + Padding.Horizontal + 2), height);
+                    else
+                        Height = height;
                 }
             }
             finally

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Globalization;
 using System.Text;
@@ -92,8 +93,9 @@ namespace PFCoDIA.Components.GUI.NativeControls.Classes
     /// <summary>
     /// The layout engine of AdvancedPanel and the controls built on it: docks children as WinForms
     /// does, but keeps each docked child's Margin free around it, sizes AutoSize children to their
-    /// preferred size, and lets subscribers change each child's bounds before they are set.
-    /// Anchored children are left to the WinForms layout.
+    /// preferred size, keeps anchored children at the distances from the edges they had at the
+    /// first layout (or after they were moved), and lets subscribers change each child's bounds
+    /// before they are set.
     /// </summary>
     public class AdvancedLayoutEngine : LayoutEngine
     {
@@ -111,7 +113,9 @@ namespace PFCoDIA.Components.GUI.NativeControls.Classes
             public Rectangle DisplayRect { get; private set; }
         }
 
-        private static readonly LayoutEngine defaultLayout = new Panel().LayoutEngine;
+        /// <summary>Each anchored child's distances from the edges of the display rectangle.</summary>
+        private readonly Dictionary<Control, Padding> distances = new Dictionary<Control, Padding>();
+        private bool placing;
 
         public event EventHandler<BeforeSettingBoundsEventArgs> BeforeSettingBounds;
 
@@ -127,7 +131,6 @@ namespace PFCoDIA.Components.GUI.NativeControls.Classes
         public override bool Layout(object container, LayoutEventArgs layoutEventArgs)
         {
             var parent = (Control)container;
-            defaultLayout.Layout(container, layoutEventArgs);
             Rectangle displayRect = parent.DisplayRectangle, space = displayRect;
             for (int i = parent.Controls.Count - 1; i >= 0; i--)
             {
@@ -161,11 +164,33 @@ namespace PFCoDIA.Components.GUI.NativeControls.Classes
                 }
                 SetBounds(child, bounds, displayRect);
             }
-            if (BeforeSettingBounds != null)
-                foreach (Control child in parent.Controls)
-                    if (child.Dock == DockStyle.None)
-                        SetBounds(child, child.Bounds, displayRect);
+            foreach (Control child in parent.Controls)
+                if (child.Dock == DockStyle.None)
+                    SetBounds(child, Anchored(child, displayRect), displayRect);
             return parent.AutoSize;
+        }
+
+        /// <summary>The child's bounds kept at its distances from the anchored edges; the first time, its distances are taken.</summary>
+        private Rectangle Anchored(Control child, Rectangle display)
+        {
+            Rectangle bounds = child.Bounds;
+            Padding d;
+            if (!distances.TryGetValue(child, out d))
+            {
+                distances[child] = new Padding(bounds.Left - display.Left, bounds.Top - display.Top, display.Right - bounds.Right, display.Bottom - bounds.Bottom);
+                EventHandler moved = (sender, e) => { if (!placing) distances.Remove(child); };
+                child.Move += moved;
+                child.Resize += moved;
+                return bounds;
+            }
+            AnchorStyles anchor = child.Anchor;
+            if ((anchor & AnchorStyles.Left) != 0 && (anchor & AnchorStyles.Right) != 0)
+                bounds.Width = Math.Max(0, display.Width - d.Horizontal);
+            if ((anchor & AnchorStyles.Top) != 0 && (anchor & AnchorStyles.Bottom) != 0)
+                bounds.Height = Math.Max(0, display.Height - d.Vertical);
+            bounds.X = (anchor & AnchorStyles.Left) != 0 ? display.Left + d.Left : (anchor & AnchorStyles.Right) != 0 ? display.Right - d.Right - bounds.Width : bounds.X;
+            bounds.Y = (anchor & AnchorStyles.Top) != 0 ? display.Top + d.Top : (anchor & AnchorStyles.Bottom) != 0 ? display.Bottom - d.Bottom - bounds.Height : bounds.Y;
+            return bounds;
         }
 
         private void SetBounds(Control child, Rectangle bounds, Rectangle displayRect)
@@ -177,7 +202,11 @@ namespace PFCoDIA.Components.GUI.NativeControls.Classes
                 bounds = e.Bounds;
             }
             if (child.Bounds != bounds)
+            {
+                placing = true;
                 child.Bounds = bounds;
+                placing = false;
+            }
         }
 
         /// <summary>
