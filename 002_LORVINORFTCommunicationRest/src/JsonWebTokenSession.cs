@@ -9,7 +9,8 @@ namespace LORVINOR.FT.Communication.Rest
     /// Carries a JSON web token on every request of the client it is registered with, as the
     /// header "Authorization: Bearer &lt;token&gt;". While registered, it raises BeforeExpiry once
     /// four fifths of the token's lifetime (from "iat" to "exp", else from now to "exp") have
-    /// passed, so that the owner can renew the token in time.
+    /// passed, so that the owner can renew the token in time; a token with no lifetime left is
+    /// not renewed.
     /// </summary>
     public class JsonWebTokenSession : ITokenSession
     {
@@ -99,7 +100,7 @@ namespace LORVINOR.FT.Communication.Rest
             double lifetimeSeconds = content.IssuedAt.HasValue
                 ? (double)content.ExpirationTime.Value - content.IssuedAt.Value
                 : content.ExpirationTime.Value - (DateTime.UtcNow - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
-            return TimeSpan.FromSeconds(Math.Max(0, lifetimeSeconds * 4 / 5));
+            return lifetimeSeconds > 0 ? TimeSpan.FromSeconds(lifetimeSeconds * 4 / 5) : (TimeSpan?)null;
         }
     }
 }

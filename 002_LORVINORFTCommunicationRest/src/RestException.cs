@@ -53,8 +53,8 @@ namespace LORVINOR.FT.Communication.Rest
     }
 
     /// <summary>
-    /// The server answered, so the status is Completed, but with an HTTP code of 400 or more. The
-    /// raw response body is kept in ErrorContent.
+    /// The server answered, but with an HTTP code of 400 or more, so the status is Completed, or
+    /// Unauthorized for 401. The raw response body is kept in ErrorContent.
     /// </summary>
     public class RestHttpErrorException : RestResponseException
     {
@@ -63,7 +63,7 @@ namespace LORVINOR.FT.Communication.Rest
         public Object ErrorContent { get; private set; }
 
         public RestHttpErrorException(int errorCode, Object errorContent, string message, IRestRequest request)
-            : base(ResponseStatus.Completed, message, null, request)
+            : base(errorCode == 401 ? ResponseStatus.Unauthorized : ResponseStatus.Completed, message, null, request)
         {
             ErrorCode = errorCode;
             ErrorContent = errorContent;

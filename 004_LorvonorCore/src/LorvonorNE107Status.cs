@@ -1,6 +1,6 @@
 namespace LorvonorCore
 {
-	// Deactivated = Off; MaintenanceDemanded, MaintenanceAlarm = MaintenanceRequired (NAMUR grades of maintenance).
+	// Deactivated: the name the main window uses for Off.
 	/// <summary>
 	/// uint-backed with fixed values, so the numbers can be used directly as codes. Do not renumber
 	/// them.
@@ -14,8 +14,6 @@ namespace LorvonorCore
 		Failure = 4,
 		FunctionCheck = 5,
 
-		Deactivated = Off,
-		MaintenanceDemanded = MaintenanceRequired,
-		MaintenanceAlarm = MaintenanceRequired
+		Deactivated = Off
 	}
 }

@@ -575,17 +575,16 @@ namespace DrataZa
 				{
 					if (commResultCyclicData.NamurStatus != null)
 					{
-						// Maps the device status number to an NE107 state: 0 Failure, 1
-						// OutOfSpecification, 5 MaintenanceRequired, 3 MaintenanceDemanded, 7
-						// MaintenanceAlarm, 6 FunctionCheck; any other value becomes Unknown
-						// rather than failing.
+						// Maps the device status number (NE107SummaryStatus) to the NE107 state of the
+						// same meaning: 0 Off, 1 Ok, 3 OutOfSpecification, 5 MaintenanceRequired, 6
+						// FunctionCheck, 7 Failure; any other value becomes Unknown rather than failing.
 						switch (commResultCyclicData.NamurStatus.Value)
 						{
-							case 0: DataInternal.NE107Status_ = new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.Failure); break;
-							case 1: DataInternal.NE107Status_ = new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.OutOfSpecification); break;
+							case 0: DataInternal.NE107Status_ = new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.Off); break;
+							case 1: DataInternal.NE107Status_ = new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.Ok); break;
 							case 5: DataInternal.NE107Status_ = new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.MaintenanceRequired); break;
-							case 3: DataInternal.NE107Status_ = new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.MaintenanceDemanded); break;
-							case 7: DataInternal.NE107Status_ = new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.MaintenanceAlarm); break;
+							case 3: DataInternal.NE107Status_ = new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.OutOfSpecification); break;
+							case 7: DataInternal.NE107Status_ = new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.Failure); break;
 							case 6: DataInternal.NE107Status_ = new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.FunctionCheck); break;
 							default: DataInternal.NE107Status_ = LorvonorDeviceParamter<LorvonorNE107Status>.Unknown; break;
 						}

@@ -39,7 +39,7 @@ namespace LORVONOR.Tests.Protocols
             PanosLegacyDevice.Register();
             PanosDevice.Register();
             using (var panos = new PanosFieldDevice(new Settings("address=" + PlantNetwork.Device(13), "serial=1613", "mac=00-0D-81-00-16-13",
-                "user=admin", "password=secret", "ne107=5", "connections=PLC-1,PLC-2", "firmware=1.0.0.0001", "rebootms=5000")))
+                "user=admin", "password=secret", "ne107=1", "connections=PLC-1,PLC-2", "firmware=1.0.0.0001", "rebootms=5000")))
             {
                 panos.Start();
                 ScriptedFrameApplication app = null;
@@ -66,8 +66,24 @@ namespace LORVONOR.Tests.Protocols
                     Wait.Until(() => device.Data.IoConnectionDetails.State == LorvonorDeviceParameterState.Valid, 10000, "the cyclic read");
                     Assert.Equal("PLC-1 / PLC-2", device.Data.IoConnectionDetails.Value);
                     Assert.True(device.Data.IoConnectionActive.Value);
-                    Assert.Equal(LorvonorNE107Status.MaintenanceRequired, device.Data.Ne107Status.Value);
                     Assert.NotEqual(LorvonorFirmwareUpdateCapabilities.None, device.Data.FirmwareUpdateCapabilities & LorvonorFirmwareUpdateCapabilities.FirmwareUpdateByLorvonor);
+
+                    // The device's NE107 summary status (1 Good, 7 Failure, 0 Off) as the program shows it.
+                    Assert.Equal(LorvonorNE107Status.Ok, device.Data.Ne107Status.Value);
+                    panos.Rest.SummaryStatus = 7;
+                    Wait.Until(() => device.Data.Ne107Status.Value == LorvonorNE107Status.Failure, 15000, "Failure");
+                    panos.Rest.SummaryStatus = 0;
+                    Wait.Until(() => device.Data.Ne107Status.Equals(new LorvonorDeviceParamter<LorvonorNE107Status>(LorvonorNE107Status.Off)), 15000, "Off");
+
+                    // Tokens that expire at once: the renewed token is refused by the reads (401, counted,
+                    // the values not available), then by the next renewal, which ends polling and asks
+                    // for a new login.
+                    panos.Rest.TokenLifetimeSeconds = 0;
+                    Wait.Until(() => device.Data.Ne107Status.State == LorvonorDeviceParameterState.NotAvailable, 15000, "the refused reads");
+                    Assert.Equal(LorvonorAuthentication.Authenticated, device.Authentication);
+                    Assert.Equal(LorvonorDeviceParameterState.NotAvailable, device.Data.IoConnectionActive.State);
+                    Wait.Until(() => device.Authentication == LorvonorAuthentication.AuthenticationRequired, 15000, "the refused renewal");
+                    panos.Rest.TokenLifetimeSeconds = 600;
 
                     string notCpio = Path.GetTempFileName(), swu = Path.GetTempFileName();
                     try
@@ -89,6 +105,8 @@ namespace LORVONOR.Tests.Protocols
                         Assert.Equal("True Firmware successfully updated to version 1.2.3.0045", completion);
                         Assert.Equal("1.2.3.0045", panos.Rest.FirmwareVersion);
                         Assert.Equal(2, panos.Rest.Requests.Count(r => r == "POST pf-firmwareupdate/upload-chunk-base-64"));
+                        Assert.Equal(new[] { "GET pf-deviceinformation/ioinfo 401", "GET pf-diagnosismanager 401", "POST auth/renew 401" },
+                            panos.Rest.Requests.Where(r => r.EndsWith(" 401")));
                         Assert.True(progress.Count > 3);
                         Assert.Equal(progress.OrderBy(p => p), progress);
                     }
