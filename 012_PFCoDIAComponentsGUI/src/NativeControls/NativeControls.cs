@@ -43,8 +43,8 @@ namespace PFCoDIA.Components.GUI.NativeControls
 
     /// <summary>
     /// A label that grows with its text in one direction (Vertical: wraps at its width and grows
-    /// downward; Horizontal: grows to the right on one line) and cuts what does not fit with
-    /// "...". Its context menu can copy the text.
+    /// downward; Horizontal: grows to the right on one line, and is one line high) and cuts what
+    /// does not fit with "...". Its context menu can copy the text.
     /// </summary>
     public class AdvancedLabel : Label
     {
@@ -116,7 +116,11 @@ namespace PFCoDIA.Components.GUI.NativeControls
                 int maxWidth = MaximumSize.Width > 0 ? MaximumSize.Width : int.MaxValue;
                 int maxHeight = MaximumSize.Height > 0 ? MaximumSize.Height : int.MaxValue;
                 if (autoSizeDirection == AutoSizeDirection.Horizontal)
-                    Width = Math.Min(maxWidth, TextRenderer.MeasureText(text, Font).Width + Padding.Horizontal + 2);
+                {
+                    Size line = TextRenderer.MeasureText(text, Font);
+                    // On one line it is also one text line high, as a WinForms AutoSize label is.
+                    Size = new Size(Math.Min(maxWidth, line.Width + Padding.Horizontal + 2), Math.Min(maxHeight, line.Height + Padding.Vertical));
+                }
                 else
                 {
                     int width = autoSizeDirection == AutoSizeDirection.Both ? maxWidth : Math.Max(1, Width - Padding.Horizontal);

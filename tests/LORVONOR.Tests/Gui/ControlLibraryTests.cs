@@ -72,6 +72,18 @@ namespace LORVONOR.Tests.Gui
         }
 
         [Fact]
+        public void AHorizontallyAutoSizedLabelIsOneTextLineHigh()
+        {
+            // As the designer sets up the captions of the Ethernet tab.
+            var label = new AdvancedLabel { AutoSize = true, AutoSizeDirection = AutoSizeDirection.Horizontal, Size = new Size(136, 3) };
+            new Panel().Controls.Add(label);
+            label.Text = "MAC address";
+            Size line = TextRenderer.MeasureText("MAC address", label.Font);
+            Assert.Equal(line.Height, label.Height);
+            Assert.True(label.Width > line.Width);
+        }
+
+        [Fact]
         public void AnIndexedDictionaryKeepsTheOrderOfAdding()
         {
             var devices = new IndexedListDictionary();
