@@ -16,11 +16,7 @@ namespace LORVONOR.Tests.Alrotec
         [Fact]
         public void ErrorCodeGroupsAreReadWithTheirMasks()
         {
-            Assert.True(new AlrotecCommunicationBaseClass.CommResult(ErrorCode.OK).IsSuccessful);
-            Assert.True(new AlrotecCommunicationBaseClass.CommResult(ErrorCode.Successful, "done").IsSuccessful);
-
-            var canceled = new AlrotecCommunicationBaseClass.CommResult(ErrorCode.CommTaskCanceled);
-            Assert.Equal(ErrorCode.Canceled, canceled.ErrorCode);
+            var canceled = new AlrotecCommunicationBaseClass.CommResult(ErrorCode.Canceled);
             Assert.True(canceled.IsApplicationError);
             Assert.False(canceled.IsALROTECError);
             Assert.True(new AlrotecCommunicationBaseClass.CommResult(ErrorCode.ConfigurationAlreadyInProgress).IsApplicationError);

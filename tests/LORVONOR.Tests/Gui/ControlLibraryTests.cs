@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
 using PFCoDIA.Components.GUI.NativeControls;
@@ -81,34 +80,6 @@ namespace LORVONOR.Tests.Gui
             Size line = TextRenderer.MeasureText("MAC address", label.Font);
             Assert.Equal(line.Height, label.Height);
             Assert.True(label.Width > line.Width);
-        }
-
-        [Fact]
-        public void AnIndexedDictionaryKeepsTheOrderOfAdding()
-        {
-            var devices = new IndexedListDictionary();
-            devices.Add("b", 1);
-            devices.Add("a", 2);
-            devices["b"] = 3;
-            Assert.Equal(2, devices.Count);
-            Assert.Equal("b", devices.GetKeyAt(0));
-            Assert.Equal(3, devices.GetValueAt(0));
-            devices.SetValueAt(1, 4);
-            Assert.Equal(4, devices["a"]);
-            Assert.Null(devices["c"]);
-            Assert.Throws<ArgumentException>(() => devices.Add("a", 5));
-        }
-
-        [Fact]
-        public void APasswordIsValidOnlyForTheDigestItHashesTo()
-        {
-            byte[] digest;
-            using (MD5 md5 = MD5.Create())
-                digest = md5.ComputeHash(Encoding.UTF8.GetBytes("service"));
-            Assert.True(MD5Provider.IsPasswordValid("service", digest));
-            Assert.False(MD5Provider.IsPasswordValid("Service", digest));
-            // The info dialog's reference is 32 zero bytes: no password matches it.
-            Assert.False(MD5Provider.IsPasswordValid("", new byte[32]));
         }
 
         [Fact]

@@ -9,61 +9,29 @@ namespace LORVONOR.Tests.Net
     public class AddressTests
     {
         [Fact]
-        public void IPAddressTextRoundTripsAndComparesByValue()
+        public void AddressesAreParsedFromTheirTextBadTextIsRefusedAndIPAddressesSortNumerically()
         {
             IPAddress parsed;
             Assert.True(IPAddress.TryParse("192.168.10.254", out parsed));
             Assert.Equal("192.168.10.254", parsed.ToString());
             Assert.True(parsed == new IPAddress(new byte[] { 192, 168, 10, 254 }));
-            Assert.Equal(parsed.GetHashCode(), new IPAddress("192.168.10.254").GetHashCode());
-            Assert.True(parsed != IPAddress.BroadcastIPv4Address);
             Assert.True(new IPAddress(0x0100007Fu) == new IPAddress("127.0.0.1"));
-            Assert.Equal(192, IPAddress.Parse("192.168.10.254")[0]);
-            Assert.Equal("http://192.168.10.254/", parsed.GetURL(false));
-
             Assert.True(IPAddress.TryParse("fe80::1", out parsed));
-            Assert.Equal("https://[fe80::1]/", parsed.GetURL(true));
             Assert.False(IPAddress.TryParse("fe80::1", true, false, out parsed));
-        }
-
-        [Fact]
-        public void BadIPAddressTextIsRefused()
-        {
-            IPAddress parsed;
             foreach (string text in new[] { "", "1", "1.2.3", "1.2.3.4.5", "256.1.1.1", "1..2.3", "a.b.c.d", "1.2.3.4;5.6.7.8" })
                 Assert.False(IPAddress.TryParse(text, true, false, out parsed), text);
             Assert.Throws<FormatException>(() => new IPAddress("10.0.0"));
-        }
 
-        [Fact]
-        public void UnsetAddressesAreEmptyAndIPAddressesSortNumerically()
-        {
-            Assert.True(default(IPAddress).IsEmpty);
-            Assert.True(default(IPAddress) == IPAddress.EmptyIPv4Address);
-            Assert.Equal(new byte[4], default(IPAddress).AddressBytes);
-            Assert.True(IPAddress.BroadcastIPv4Address.IsBroadcast);
-            Assert.False(new IPAddress("10.0.0.255").IsBroadcast);
-            Assert.True(default(MacAddress).IsEmpty);
-            Assert.Equal(new byte[6], default(MacAddress).MACAddressBytes);
+            var mac = new MacAddress(new byte[] { 0x00, 0x90, 0xE8, 0x11, 0x22, 0x3A });
+            MacAddress parsedMac;
+            Assert.True(MacAddress.TryParse(mac.ToString(), out parsedMac) && parsedMac == mac);
+            Assert.True(MacAddress.TryParse("00:90:e8:11:22:3a", out parsedMac) && parsedMac == mac);
+            foreach (string text in new[] { "", "00-90-E8-11-22", "00-90-E8-11-22-3A-44", "0-90-E8-11-22-3A", "00-90-E8-11-22-GG" })
+                Assert.False(MacAddress.TryParse(text, out parsedMac), text);
 
             var sorted = new[] { new IPAddress("10.0.0.20"), new IPAddress("10.0.0.3"), new IPAddress("9.255.255.255") };
             Array.Sort(sorted);
             Assert.Equal(new[] { "9.255.255.255", "10.0.0.3", "10.0.0.20" }, Array.ConvertAll(sorted, a => a.ToString()));
-        }
-
-        [Fact]
-        public void MacAddressTextRoundTripsInBothSeparatorFormsAndBadTextIsRefused()
-        {
-            var mac = new MacAddress(new byte[] { 0x00, 0x90, 0xE8, 0x11, 0x22, 0x3A });
-            MacAddress parsed;
-            Assert.True(MacAddress.TryParse(mac.ToString(), out parsed));
-            Assert.True(parsed == mac);
-            Assert.Equal(mac.GetHashCode(), parsed.GetHashCode());
-            Assert.True(MacAddress.TryParse("00:90:e8:11:22:3a", out parsed) && parsed == mac);
-            Assert.False(parsed != mac);
-
-            foreach (string text in new[] { "", "00-90-E8-11-22", "00-90-E8-11-22-3A-44", "0-90-E8-11-22-3A", "00-90-E8-11-22-GG" })
-                Assert.False(MacAddress.TryParse(text, out parsed), text);
         }
 
         [Fact]

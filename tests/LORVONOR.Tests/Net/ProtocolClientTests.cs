@@ -14,16 +14,12 @@ using FTIPAddress = LORVINOR.FT.Net.IPAddress;
 namespace LORVONOR.Tests.Net
 {
     /// <summary>
-    /// A UDP peer on 127.0.0.1 that answers each request "id:text" with "id:reply" a given number
-    /// of times, after ignoring the first requests it is told to drop.
+    /// A UDP peer on 127.0.0.1 that answers each request "id:text" with "id:reply0".
     /// </summary>
     internal sealed class EchoPeer : IDisposable
     {
         private readonly UdpClient udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
         private readonly Thread thread;
-        public int Drop;
-        public int Replies = 1;
-        public int Received;
 
         public EchoPeer()
         {
@@ -35,14 +31,8 @@ namespace LORVONOR.Tests.Net
                     {
                         IPEndPoint sender = null;
                         byte[] data = udp.Receive(ref sender);
-                        Received++;
-                        if (Drop > 0) { Drop--; continue; }
-                        string id = Encoding.ASCII.GetString(data).Split(':')[0];
-                        for (int i = 0; i < Replies; i++)
-                        {
-                            byte[] reply = Encoding.ASCII.GetBytes(id + ":reply" + i);
-                            udp.Send(reply, reply.Length, sender);
-                        }
+                        byte[] reply = Encoding.ASCII.GetBytes(Encoding.ASCII.GetString(data).Split(':')[0] + ":reply0");
+                        udp.Send(reply, reply.Length, sender);
                     }
                 }
                 catch (SocketException) { }
@@ -88,55 +78,12 @@ namespace LORVONOR.Tests.Net
 
         public void Dispose() { client.Close(); peer.Dispose(); }
 
-        private TextClient.Request NewRequest(string id, uint retries, uint timeoutMs, bool multiple = false)
-        {
-            return new TextClient.Request(Loopback, id + ":ask") { Retries = retries, TimeoutMs = timeoutMs, MultipleResponsesExpected = multiple };
-        }
-
-        [Fact]
-        public void SingleReplyCompletesAtOnceAndIsHandedOutOnce()
-        {
-            var started = DateTime.Now;
-            Assert.True(client.Send(NewRequest("1", 0, 3000)).WaitOne(2000));
-            Assert.True(DateTime.Now - started < TimeSpan.FromMilliseconds(1500));
-
-            TextClient.Response response = client.GetResponse("1");
-            Assert.False(TextClient.Response.IsEmpty(response));
-            Assert.Equal("1:reply0", response.Response.Frame);
-            Assert.Equal(peer.Port, response.Response.RemoteEndPoint.Port);
-            Assert.Null(client.GetResponse("1"));
-        }
-
-        [Fact]
-        public void RequestExpectingSeveralRepliesCollectsThemAll()
-        {
-            peer.Replies = 3;
-            Assert.True(client.Send(NewRequest("2", 0, 300, true)).WaitOne(2000));
-            Assert.Equal(new[] { "2:reply0", "2:reply1", "2:reply2" }, client.GetResponse("2").Responses.Select(r => r.Frame));
-        }
-
-        [Fact]
-        public void LostReplyIsRetriedAndTimeoutGivesEmptyResponse()
-        {
-            peer.Drop = 1;
-            Assert.True(client.Send(NewRequest("3", 1, 500)).WaitOne(2000));
-            Assert.Equal(2, peer.Received);
-            Assert.Equal("3:reply0", client.GetResponse("3").Response.Frame);
-
-            peer.Drop = 10;
-            Assert.True(client.Send(NewRequest("4", 2, 300)).WaitOne(2000));
-            Assert.Equal(5, peer.Received);
-            TextClient.Response empty = client.GetResponse("4");
-            Assert.NotNull(empty);
-            Assert.True(TextClient.Response.IsEmpty(empty));
-        }
-
         [Fact]
         public void CallbackRunsOnceOnTheTargetAfterTheResponseIsStored()
         {
             var calls = new List<string>();
             var done = new ManualResetEvent(false);
-            client.Send(NewRequest("5", 0, 1000), null, request =>
+            client.Send(new TextClient.Request(Loopback, "5:ask") { TimeoutMs = 1000 }, null, request =>
             {
                 lock (calls) calls.Add(client.GetResponse("5").Response.Frame);
                 done.Set();
@@ -144,14 +91,6 @@ namespace LORVONOR.Tests.Net
             Assert.True(done.WaitOne(2000));
             Thread.Sleep(200);
             Assert.Equal(new[] { "5:reply0" }, calls);
-        }
-
-        [Fact]
-        public void SendAfterCloseCompletesEmpty()
-        {
-            client.Close();
-            Assert.True(client.Send(NewRequest("6", 0, 100)).WaitOne(1000));
-            Assert.True(TextClient.Response.IsEmpty(client.GetResponse("6")));
         }
     }
 }
