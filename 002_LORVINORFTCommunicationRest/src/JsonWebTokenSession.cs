@@ -1,7 +1,5 @@
 using System;
-using System.Text;
 using System.Threading;
-using Newtonsoft.Json;
 
 namespace LORVINOR.FT.Communication.Rest
 {
@@ -76,19 +74,15 @@ namespace LORVINOR.FT.Communication.Rest
         }
 
         /// <summary>
-        /// The claims are read from the token's middle part, which may be Base64 or Base64url.
+        /// The claims are read with JsonWebToken; a token it cannot read (not three parts of
+        /// padded Base64) is not renewed.
         /// </summary>
         private static TimeSpan? GetRenewalTime(string token)
         {
-            string[] parts = (token ?? "").Split('.');
-            if (parts.Length != 3)
-                return null;
             JsonWebToken.JwtContent content;
             try
             {
-                string base64 = parts[1].Replace('-', '+').Replace('_', '/');
-                base64 += new string('=', (4 - base64.Length % 4) % 4);
-                content = JsonConvert.DeserializeObject<JsonWebToken.JwtContent>(Encoding.UTF8.GetString(Convert.FromBase64String(base64)));
+                content = new JsonWebToken(token).Content;
             }
             catch (Exception)
             {

@@ -459,7 +459,7 @@ namespace LORVONOR
 			}
 
 			data.NameServer1Applicable = !((device.Data.IpCapabilities & LorvonorIpCapabilities.DnsWritable) == 0);
-			// Both name servers and the default domain share the NameServerWrite capability. They
+			// Both name servers and the default domain share the DnsWritable capability. They
 			// are always applicable together.
 			data.NameServer2Applicable = data.NameServer1Applicable;
 			data.DefaultDomainApplicable = data.NameServer1Applicable;
@@ -536,7 +536,7 @@ namespace LORVONOR
 						data.EthernetInterfaces[interfaceIndex].AutoNegEnabled = viewInterface.radiobuttongroupAutonegotiation.Items[0].Checked;
 					}
 
-					// Speed and duplex share the SpeedWrite capability. Both are written even
+					// Speed and duplex share the EthernetParamsWriteable capability. Both are written even
 					// while auto-negotiation is on and the combos are disabled.
 					data.EthernetInterfaces[interfaceIndex].SpeedApplicable = data.EthernetInterfaces[interfaceIndex].FullDuplexApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].EthernetCapabilities & LorvonorEthernetCapabilities.EthernetParamsWriteable) == 0);
 					if (data.EthernetInterfaces[interfaceIndex].SpeedApplicable)
@@ -573,7 +573,7 @@ namespace LORVONOR
 							}
 
 							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].AddressApplicable = !((device.Data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].IpConfigCapabilities & LorvonorIpConfigCapabilities.ManualIpConfigSupported) == 0);
-							// Subnet mask and gateway share IpAddressWrite with the address. They
+							// Subnet mask and gateway share ManualIpConfigSupported with the address. They
 							// are parsed and written even when DHCP has disabled the text boxes.
 							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].SubnetMaskApplicable = data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].AddressApplicable;
 							data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].DefaultGatewayApplicable = data.EthernetInterfaces[interfaceIndex].IpConfigurations[ipConfigIndex].AddressApplicable;

@@ -19,8 +19,8 @@ namespace LORVONOR
     ///           Program="ping" Arguments="-c 3 {IPAddress}" /&gt;
     /// &lt;/Configuration&gt;
     /// </code>
-    /// UseHttps (default true) allows HTTPS web access; each DefaultRemoteSubnet is a device the
-    /// program connects to after its first scan; each Action is a custom action that runs Program
+    /// UseHttps (default true) allows HTTPS web access; the first DefaultRemoteSubnet is a device
+    /// the program connects to after its first scan; each Action is a custom action that runs Program
     /// with Arguments, in which {IPAddress}, {Tag}, {SerialNo} and {ProductType} stand for the
     /// device's values. ProductTypes (';'-separated) limits it to those product types.
     /// </summary>

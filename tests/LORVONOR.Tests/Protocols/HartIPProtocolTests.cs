@@ -16,18 +16,24 @@ namespace LORVONOR.Tests.Protocols
         {
             using (var first = new HartIpDevice(new Settings("address=" + PlantNetwork.Device(0), "deviceid=0x123456", "devicetype=0xE0A1", "tag=TT-101 Kessel")))
             using (var second = new HartIpDevice(new Settings("address=" + PlantNetwork.Device(1), "deviceid=0x000042", "devicetype=0xE1A2", "tag=PT-7")))
+            using (var listed = new HartIpDevice(new Settings("address=" + PlantNetwork.Device(10), "deviceid=0x000043", "manufacturer=0x26", "devicetype=0x260D", "revision=5")))
             {
                 first.Start();
                 second.Start();
+                listed.Start();
                 using (var run = new ProtocolRun(new HartIPProtocol()))
                 {
                     run.WaitForScan(10000);
-                    Assert.Equal(2, run.Found.Count);
+                    Assert.Equal(3, run.Found.Count);
                     ILorvonorDevice a = run.Device(PlantNetwork.FTDevice(0));
                     ILorvonorDevice b = run.Device(PlantNetwork.FTDevice(1));
                     Assert.Equal("93", a.Data.Manufacturer);
                     Assert.Equal("161", a.Data.ProductType);
                     Assert.Equal("57762", b.Data.ProductType);
+                    // A device of the HART lists shows its maker's and its own name.
+                    ILorvonorDevice c = run.Device(PlantNetwork.FTDevice(10));
+                    Assert.Equal("Rosemount [38]", c.Data.Manufacturer);
+                    Assert.Equal("3044C temperature transmitter [13]", c.Data.ProductType);
                     Assert.Equal("1193046", a.Data.SerialNo);
                     Assert.Equal("TT-101 Kessel", a.Data.Tag);
                     Assert.Contains("plant0", a.Subnet);
