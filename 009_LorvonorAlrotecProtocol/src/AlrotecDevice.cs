@@ -238,7 +238,7 @@ namespace LorvonorAlrotecProtocol
         private static readonly string[] DynamicKeys =
         {
             AlrotecKeys.Tag, AlrotecKeys.Hostname, AlrotecKeys.IP.AddrIpv4(), AlrotecKeys.IP.NetmaskIpv4(), AlrotecKeys.IP.GatewayIpv4(),
-            AlrotecKeys.IP.Dhcp(), AlrotecKeys.Dns.Server(1), AlrotecKeys.Dns.Server(2),
+            AlrotecKeys.IP.Dhcp(), AlrotecKeys.Dns.Server(1), AlrotecKeys.Dns.Server(2), AlrotecKeys.Dns.Domain,
         };
 
         #endregion
@@ -474,6 +474,8 @@ namespace LorvonorAlrotecProtocol
                 data.NameServer2_ = ReadAndProcessIPAddressValue(this, variables, AlrotecKeys.Dns.Server(2), true, data.NameServer2_, ref dataChanged);
                 data.IpCapabilities_ |= LorvonorIpCapabilities.DnsSupported | LorvonorIpCapabilities.DnsWritable;
             }
+            if (variables[AlrotecKeys.Dns.Domain] != null)
+                data.DefaultDomain_ = ReadAndProcessStringValue(this, variables, AlrotecKeys.Dns.Domain, true, data.DefaultDomain_, ref dataChanged);
             if (variables[AlrotecKeys.IP.AddrIpv4()] != null)
             {
                 ip.Address_ = ReadAndProcessIPAddressValue(this, variables, AlrotecKeys.IP.AddrIpv4(), true, ip.Address_, ref dataChanged);
@@ -707,6 +709,8 @@ namespace LorvonorAlrotecProtocol
                 task.Variables.Add(new AlrotecVarIPAddress(AlrotecKeys.Dns.Server(1), configData.NameServer1));
                 task.Variables.Add(new AlrotecVarIPAddress(AlrotecKeys.Dns.Server(2), configData.NameServer2));
             }
+            if (diff.DefaultDomainApplicable)
+                task.Variables.Add(new AlrotecVarString(AlrotecKeys.Dns.Domain, diff.DefaultDomain));
             if (diff.EthernetInterfaces.Length > 0 && diff.EthernetInterfaces[0].IpConfigurations.Length > 0)
             {
                 LorvonorConfigIpConfiguration ip = diff.EthernetInterfaces[0].IpConfigurations[0];

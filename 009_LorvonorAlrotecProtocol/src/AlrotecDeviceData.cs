@@ -32,6 +32,7 @@ namespace LorvonorAlrotecProtocol
         internal IPAddress NameServer1_ { get { return nameServer1; } set { nameServer1 = nameServer1Act = value; } }
         internal IPAddress NameServer2_ { get { return nameServer2; } set { nameServer2 = nameServer2Act = value; } }
         internal string Hostname_ { get { return hostname; } set { hostname = hostnameAct = value; } }
+        internal string DefaultDomain_ { get { return defaultDomain; } set { defaultDomain = defaultDomainAct = value; } }
         internal string FwUpdateWebInterfaceUrl_ { get { return fwUpdateWebInterfaceUrl; } set { fwUpdateWebInterfaceUrl = value; } }
         internal LorvonorLogCapabilities LogCapabilities_ { get { return logCapabilities; } set { logCapabilities = value; } }
         internal string[] LogNames_ { get { return logNames; } set { logNames = value; logCount = (uint)value.Length; } }

@@ -211,6 +211,7 @@ namespace LORVINOR.FT.Communication.Alrotec
         public static class Dns
         {
             public static string Server(int number) { return string.Format("Dns.{0}", number); }
+            public const string Domain = "Dns.Domain";
         }
 
         public static class Log

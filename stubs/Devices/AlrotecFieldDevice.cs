@@ -148,7 +148,7 @@ namespace Devices
 
         /// <summary>
         /// address, mask, gateway, mac, manufacturer, producttype, productgroup (comma separated),
-        /// serial, tag, hostname, dns1, dns2, dhcp, software, capabilities (the program's generic
+        /// serial, tag, hostname, dns1, dns2, domain (default domain), dhcp, software, capabilities (the program's generic
         /// capability bits), logs (names, comma separated), fwurl, relay (address in the subnet
         /// it relays to, makes it a proxy device), rebootms, version (major.minor).
         /// </summary>
@@ -219,6 +219,7 @@ namespace Devices
                 values["IP.0.Dhcp"] = bool.Parse(s.Get("dhcp", "false"));
                 values["Dns.1"] = s.GetAddress("dns1", "0.0.0.0");
                 values["Dns.2"] = s.GetAddress("dns2", "0.0.0.0");
+                values["Dns.Domain"] = s.Get("domain", "");
                 string fwurl = s.Get("fwurl", null);
                 if (fwurl != null)
                     values["Device.FirmwareUpdateUrl"] = fwurl;
@@ -298,6 +299,7 @@ namespace Devices
                 case "IP.0.Dhcp":
                 case "Dns.1":
                 case "Dns.2":
+                case "Dns.Domain":
                     Set(key, value);
                     return true;
                 case "IP.0.AddrIpv4":

@@ -83,6 +83,20 @@ namespace LORVONOR.Tests.Gui
         }
 
         [Fact]
+        public void ATextBoxKeepsItsDesignedWidthWhileAnAutoSizedLinkTakesItsPreferredSize()
+        {
+            // As the DNS tab places its "Configured" boxes, and the Info dialog its link.
+            var panel = new AdvancedPanel { Size = new Size(455, 60) };
+            var box = new AdvancedTextBox { Location = new Point(128, 0), Size = new Size(144, 20) };
+            var link = new AdvancedLinkLabel { AutoSize = true, Location = new Point(0, 30), Text = "www.devicetool.example" };
+            panel.Controls.Add(box);
+            panel.Controls.Add(link);
+            panel.PerformLayout();
+            Assert.Equal(144, box.Width);
+            Assert.Equal(link.GetPreferredSize(Size.Empty), link.Size);
+        }
+
+        [Fact]
         public void TheSavedColumnLayoutRestoresOrderWidthAndVisibility()
         {
             ExtendedGridControl Grid()

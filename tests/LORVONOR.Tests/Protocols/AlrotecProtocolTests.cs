@@ -67,9 +67,11 @@ namespace LORVONOR.Tests.Protocols
                 Assert.Contains("plant0", deviceA.Subnet);
                 Assert.True(run.Protocol.IsKnown(new FTIPAddress(PlantNetwork.Device(6))));
 
-                Write(run, deviceA, new LorvonorConfigData { Tag = "Boiler 2", TagApplicable = true }, LorvonorWriteResult.Successful);
+                var tagAndDomain = new LorvonorConfigData { Tag = "Boiler 2", TagApplicable = true, DefaultDomain = "plant.local", DefaultDomainApplicable = true };
+                Write(run, deviceA, tagAndDomain, LorvonorWriteResult.Successful);
                 Assert.Equal("Boiler 2", a.Tag);
-                Wait.Until(() => deviceA.Data.Tag == "Boiler 2", 5000, "the new tag");
+                Assert.Equal("plant.local", a.Get("Dns.Domain"));
+                Wait.Until(() => deviceA.Data.Tag == "Boiler 2" && deviceA.Data.DefaultDomainAct == "plant.local", 5000, "the new tag and default domain");
 
                 var ip = new LorvonorConfigIpConfiguration
                 {

@@ -93,9 +93,9 @@ namespace PFCoDIA.Components.GUI.NativeControls.Classes
     /// <summary>
     /// The layout engine of AdvancedPanel and the controls built on it: docks children as WinForms
     /// does, but keeps each docked child's Margin free around it, sizes AutoSize children (docked
-    /// or not) to their preferred size, keeps anchored children at the distances from the edges
-    /// they had at the first layout (or after they were moved), and lets subscribers change each
-    /// child's bounds before they are set.
+    /// or not; a text box that is not docked keeps its size) to their preferred size, keeps anchored
+    /// children at the distances from the edges they had at the first layout (or after they were
+    /// moved), and lets subscribers change each child's bounds before they are set.
     /// </summary>
     public class AdvancedLayoutEngine : LayoutEngine
     {
@@ -174,8 +174,9 @@ namespace PFCoDIA.Components.GUI.NativeControls.Classes
         private Rectangle Anchored(Control child, Rectangle display)
         {
             Rectangle bounds = child.Bounds;
-            // An AutoSize child (a LinkLabel, say) takes its preferred size, as under WinForms' own layout.
-            if (child.AutoSize)
+            // An AutoSize child (a LinkLabel, say) takes its preferred size, as under WinForms' own layout;
+            // a text box's AutoSize only keeps it one text line high, so it keeps its width.
+            if (child.AutoSize && !(child is TextBoxBase))
                 bounds.Size = child.GetPreferredSize(Size.Empty);
             Padding d;
             if (!distances.TryGetValue(child, out d))
