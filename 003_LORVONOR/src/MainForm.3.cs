@@ -608,6 +608,9 @@ namespace LORVONOR
 				}
 				dlg.ShowDialog(this);
 				firmwareUpdateDialogSize = dlg.Size;
+				// Disposed here so that no finalizer lays it out (for the message box it owns)
+				// after its images were finalized.
+				dlg.Dispose();
 			}
 		}
 
