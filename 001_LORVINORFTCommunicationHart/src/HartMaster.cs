@@ -492,8 +492,8 @@ namespace LORVINOR.FT.Communication.Hart
 
             if (this.serialPort.BytesToRead > 0)
             {
-                System.Diagnostics.Trace.WriteLine("Communication encountered on HART line. Aborting because master is currently not able to deal with a second master or burst devices!");
-                throw new Exception("Communication encountered on HART line. Aborting because master is currently not able to deal with a second master or burst devices!");
+                System.Diagnostics.Trace.WriteLine("Communication encountered on HART line. Master is currently not able to deal with a second master or burst devices!");
+                this.serialPort.DiscardInBuffer();
             }
 
             var receiveBuffer = new HartReceiveBuffer();
@@ -565,16 +565,15 @@ namespace LORVINOR.FT.Communication.Hart
                             if (HartFrame.TryParse(receiveBuffer.Data, out frame))
                             {
                                 // Any frame that is not an ACK from the addressed device to this
-                                // master means a foreign talker, and the thread aborts.
+                                // master means a foreign talker, and the try counts as failed.
                                 if (frame.frameType != FrameType.ACK || frame.masterType != this.masterType ||
                                     frame.fieldDeviceInBurstMode || !frame.address.Equals(transaction.Request.Address))
                                 {
-                                    System.Diagnostics.Trace.WriteLine("Communication encountered on HART line. Aborting because master is currently not able to deal with a second master or burst devices!");
-                                    throw new Exception("Communication encountered on HART line. Aborting because master is currently not able to deal with a second master or burst devices!");
+                                    System.Diagnostics.Trace.WriteLine("Communication encountered on HART line. Master is currently not able to deal with a second master or burst devices!");
                                 }
                                 // A reply with a communication error is kept and retried while
                                 // retries remain; the last try hands it on as it is.
-                                if (frame.communicationError == CommunicationError.None || transaction.Retries == 0)
+                                else if (frame.communicationError == CommunicationError.None || transaction.Retries == 0)
                                 {
                                     if (this.loggingCallback != null)
                                     {
