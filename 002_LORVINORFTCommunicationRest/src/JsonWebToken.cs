@@ -134,6 +134,17 @@ namespace LORVINOR.FT.Communication.Rest
         }
 
 
+        private static byte[] FromBase64Url(string part)
+        {
+            string b64 = part.Replace('-', '+').Replace('_', '/');
+            switch (b64.Length % 4)
+            {
+                case 2: b64 += "=="; break;
+                case 3: b64 += "="; break;
+            }
+            return Convert.FromBase64String(b64);
+        }
+
         public static bool Decode(string token, out string header, out string content, out byte[] signature)
         {
             header = null;
@@ -146,12 +157,10 @@ namespace LORVINOR.FT.Communication.Rest
                 // Must contain 3 parts
                 if (parts.Length == 3)
                 {
-                    // Uses standard Base64 with padding. Base64url input, which uses '-' and '_'
-                    // or has no padding, makes FromBase64String throw FormatException instead of
-                    // returning false.
-                    header = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(parts[0]));
-                    content = System.Text.Encoding.UTF8.GetString(Convert.FromBase64String(parts[1]));
-                    signature = Convert.FromBase64String(parts[2]);
+                    // Accepts standard Base64 and base64url ('-' and '_'), with or without padding.
+                    header = System.Text.Encoding.UTF8.GetString(FromBase64Url(parts[0]));
+                    content = System.Text.Encoding.UTF8.GetString(FromBase64Url(parts[1]));
+                    signature = FromBase64Url(parts[2]);
                     return true;
                 }
             }

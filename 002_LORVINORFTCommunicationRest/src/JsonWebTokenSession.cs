@@ -75,7 +75,7 @@ namespace LORVINOR.FT.Communication.Rest
 
         /// <summary>
         /// The claims are read with JsonWebToken; a token it cannot read (not three parts of
-        /// padded Base64) is not renewed.
+        /// Base64 or base64url) is not renewed.
         /// </summary>
         private static TimeSpan? GetRenewalTime(string token)
         {
