@@ -341,16 +341,16 @@ namespace LORVINOR.FT.Communication.Rest
             }
 
 
-            // Type.Name for Nullable<DateTime> is "Nullable`1", so this name test and the Nullable
-            // test below never match. Such types fall through to the JSON path.
-            if (type.Name.StartsWith("System.Nullable`1[[System.DateTime")) // return a datetime object
+            // Nullable<DateTime> is parsed as a round-trip date; other Nullable types are
+            // converted to their underlying type.
+            if (Nullable.GetUnderlyingType(type) == typeof(DateTime)) // return a datetime object
             {
                 return DateTime.Parse(content, null, DateTimeStyles.RoundtripKind);
             }
 
-            if (type == typeof (string) || type.Name.StartsWith ("System.Nullable")) // return primitive type
+            if (type == typeof (string) || Nullable.GetUnderlyingType(type) != null) // return primitive type
             {
-                return ConvertType(content, type);
+                return ConvertType(content, Nullable.GetUnderlyingType(type) ?? type);
             }
 
             // at this point, it must be a model (json)
