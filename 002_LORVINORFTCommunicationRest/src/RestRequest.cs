@@ -81,15 +81,15 @@ namespace LORVINOR.FT.Communication.Rest
 
         public object Clone()
         {
-            // MemberwiseClone would share the dictionaries, so they are copied below. Empty or
-            // missing ones stay shared or null.
+            // MemberwiseClone would share the dictionaries, so they are copied below. Missing
+            // ones stay null.
             var req = MemberwiseClone() as RestRequest;
 
-            if (HasQueryParams)
-                req.QueryParams = new Dictionary<string, string>(QueryParams);
+            if (_queryParams != null)
+                req.QueryParams = new Dictionary<string, string>(_queryParams);
 
-            if (HasHeaderParams)
-                req.HeaderParams = new Dictionary<string, string>(HeaderParams);
+            if (_headerParams != null)
+                req.HeaderParams = new Dictionary<string, string>(_headerParams);
 
             return req;
         }
