@@ -325,14 +325,14 @@ namespace LORVONOR
 				var progressItem				= new System.Windows.Forms.ListViewItem(new string[] { "", device.Data.Tag, device.Data.SerialNo, "", "" });
 				listviewDeviceProgress.Items.Add(progressItem);
 
+				devices.SetValueAt(i, new ProgressInfo(progressItem));
+
 				// Every device is started against the file path as shown in the label.
 				bool started					= device.UpdateFirmware(actionId, labelFirmwareFileValue.Text, info, ILorvonorDevice_ProgressNotification, ILorvonorDevice_CompletedCallback);
 
 				// A device that fails to start becomes a ResultInfo straight away, with Success
 				// false and the default description.
-				if ( started )
-					devices.SetValueAt(i, new ProgressInfo(progressItem));
-				else
+				if ( !started )
 					devices.SetValueAt(i, new ResultInfo(progressItem));
 			}
 
@@ -408,6 +408,9 @@ namespace LORVONOR
 						progressInfo.ListViewItem.SubItems[3].Text			= String.Format("{0:0%}", progressInfo.Percentage / 100.0);
 						progressInfo.ListViewItem.SubItems[4].Text			= progressInfo.Step;
 					}
+				}
+				else if ( !(item is ResultInfo) ) {
+					++openUpdates;
 				}
 				else {
 					// A finished device counts as fully done whether it succeeded or not.
