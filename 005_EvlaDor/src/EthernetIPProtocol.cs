@@ -77,9 +77,9 @@ namespace EvlaDor
                         }
                     }
                     // Check options: KeepLostDevicesInList
-                    if ((options & LorvonorProtocolOptions.KeepLostDevicesInList) == LorvonorProtocolOptions.KeepLostDevicesInList)
+                    if ((options & LorvonorProtocolOptions.KeepLostDevicesInList) != LorvonorProtocolOptions.KeepLostDevicesInList)
                     {
-                        // With this flag set, lost devices are removed instead of being kept with
+                        // Without this flag, lost devices are removed instead of being kept with
                         // state Unknown, so any non-online device still in the list is removed
                         // now.
                         for (int i = ethernetIpDevices.Count - 1; i >= 0; i--)
@@ -153,8 +153,8 @@ namespace EvlaDor
         public void ShutDown()
         {
             Log.Info(this, "Terminating communication thread");
-            // This only signals the thread and returns at once; ShutDownCompleted is not raised
-            // here.
+            // This only signals the thread and returns at once; the thread raises
+            // ShutDownCompleted as it ends.
             cancelCommThreadEvent.Set();
         }
 
@@ -241,6 +241,7 @@ namespace EvlaDor
                 }
             } while (!cancelCommThreadEvent.WaitOne(0, false));
             Log.Info(this, "Communication thread terminated");
+            OnShutDownCompleted(EventArgs.Empty);
         }
 
         private delegate void ProcessListIdentityResultDelegate(
@@ -427,7 +428,7 @@ namespace EvlaDor
                     if (device.Tag == null)
                     {
                         // Check options: KeepLostDevicesInList
-                        if ((options & LorvonorProtocolOptions.KeepLostDevicesInList) == LorvonorProtocolOptions.KeepLostDevicesInList)
+                        if ((options & LorvonorProtocolOptions.KeepLostDevicesInList) != LorvonorProtocolOptions.KeepLostDevicesInList)
                         {
                             ethernetIpDevices.RemoveAt(i);
                             OnDeviceLost(new LorvonorDeviceEventArgs(device));

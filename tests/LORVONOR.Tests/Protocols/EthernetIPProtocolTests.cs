@@ -36,6 +36,7 @@ namespace LORVONOR.Tests.Protocols
 
                     bool changed = false;
                     a.DeviceDataChanged += (sender, e) => changed = true;
+                    run.Dispatcher.Run(() => run.Protocol.Options |= LorvonorProtocolOptions.KeepLostDevicesInList);
                     first.State = 4;
                     second.Silent = true;
                     run.WaitForScan();
@@ -44,7 +45,7 @@ namespace LORVONOR.Tests.Protocols
                     Assert.Equal(LorvonorDeviceState.Unknown, b.State);
                     Assert.Empty(run.Lost);
 
-                    run.Dispatcher.Run(() => run.Protocol.Options |= LorvonorProtocolOptions.KeepLostDevicesInList);
+                    run.Dispatcher.Run(() => run.Protocol.Options &= ~LorvonorProtocolOptions.KeepLostDevicesInList);
                     Assert.Equal(new[] { b }, run.Lost);
                     Assert.Equal(new[] { a }, run.Protocol.GetDeviceList());
                 }
