@@ -295,6 +295,7 @@ namespace DorsaNor
             } while (!cancelCommThreadEvent.WaitOne(0, false));
 
             Log.Info(this, "Communication thread terminated");
+            OnShutDownCompleted(EventArgs.Empty);
         }
 
         private delegate void ProcessDiscoverResultDelegate(IEnumerable<KeyValuePair<IPEndPoint, DiscoveryResponse>> discoveryResponses);
