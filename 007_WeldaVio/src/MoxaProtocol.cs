@@ -190,6 +190,7 @@ namespace WeldaVio
 				commThread = null;
 				cancelCommThreadEvent = null;
 			}
+			OnShutDownCompleted(EventArgs.Empty);
 		}
 
 		#endregion
