@@ -61,9 +61,8 @@ namespace DrataZa.RestAPIs
 
         public override int GetHashCode()
         {
-            // Mixes in the reference-based base hash, so objects equal by JSON can get different
-            // hash codes. Hash-based collections will then treat them as distinct.
-            return base.GetHashCode() ^ ToJson().GetHashCode();
+            // Derived from the compact JSON only, so objects equal by JSON get the same hash code.
+            return ToJson().GetHashCode();
         }
 
         /// <summary>
