@@ -289,7 +289,7 @@ namespace DorsaNor
                     }
 
                     // 6.) Wait until it is time to try again
-                    WaitHandle.WaitAny(new WaitHandle[] { cancelCommThreadEvent }, 10000, false);
+                    WaitHandle.WaitAny(new WaitHandle[] { cancelCommThreadEvent }, HartIPConsts.DiscoverIntervalMs, false);
                 }
 
             } while (!cancelCommThreadEvent.WaitOne(0, false));

@@ -39,7 +39,7 @@ namespace DorsaNor
         {
             get
             {
-                return 5094;
+                return HartIPConsts.DefaultServerPort;
             }
         }
 

@@ -50,7 +50,7 @@ namespace EvlaDor
 		protected override bool ParseResponse2(IPEndPoint remoteEndPoint, byte[] data, out EthernetIPFrame protocolFrame)
 		{
 			// 24 bytes is the minimum encapsulation header size; shorter replies are dropped.
-			if (data != null && data.Length >= 24)
+			if (data != null && data.Length >= EncapsulationHeader.Size)
 			{
 				EthernetIPFrame frame = EthernetIPFrame.Parse(data);
 				protocolFrame = frame;

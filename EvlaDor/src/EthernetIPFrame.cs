@@ -28,7 +28,7 @@ namespace EvlaDor
             {
                 // Shorter contexts are allowed and are zero-padded to 8 bytes on serialize;
                 // anything longer fails the assert.
-                System.Diagnostics.Trace.Assert(value == null || value.Length <= 8, "SenderContext has a maximum size of 8 bytes!");
+                System.Diagnostics.Trace.Assert(value == null || value.Length <= EthernetIPConsts.EncapsulationHeaderContextSize, "SenderContext has a maximum size of 8 bytes!");
                 senderContext = value;
             }
         }
@@ -55,7 +55,7 @@ namespace EvlaDor
             stream.Read(four, 0, four.Length);
             Status = BitConverter.ToUInt32(four, 0);
             // SenderContext
-            senderContext = new byte[8];
+            senderContext = new byte[EthernetIPConsts.EncapsulationHeaderContextSize];
             stream.Read(senderContext, 0, senderContext.Length);
             // Options
             stream.Read(four, 0, four.Length);
@@ -78,13 +78,13 @@ namespace EvlaDor
             bytes = BitConverter.GetBytes(Status);
             stream.Write(bytes, 0, bytes.Length);
             // SenderContext
-            if (SenderContext != null && SenderContext.Length == 8)
+            if (SenderContext != null && SenderContext.Length == EthernetIPConsts.EncapsulationHeaderContextSize)
             {
                 stream.Write(SenderContext, 0, SenderContext.Length);
             }
             else
             {
-                bytes = new byte[8];
+                bytes = new byte[EthernetIPConsts.EncapsulationHeaderContextSize];
                 if (SenderContext != null && SenderContext.Length > 0)
                 {
                     SenderContext.CopyTo(bytes, 0);

@@ -237,7 +237,7 @@ namespace EvlaDor
                     }
                     // Sleeps about 10 s between scans, but wakes at once on cancel.
                     System.Threading.WaitHandle.WaitAny(
-                        new System.Threading.WaitHandle[] { cancelCommThreadEvent }, 10000);
+                        new System.Threading.WaitHandle[] { cancelCommThreadEvent }, EthernetIPConsts.ListIdentityIntervalMs);
                 }
             } while (!cancelCommThreadEvent.WaitOne(0, false));
             Log.Info(this, "Communication thread terminated");

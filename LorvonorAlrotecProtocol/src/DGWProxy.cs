@@ -304,9 +304,9 @@ namespace LorvonorAlrotecProtocol
                                                              ? ipVariable.Value.DotNetIpAddress
                                                              : System.Net.IPAddress.None;
 
-                        // 25062 is used as the device's source port on the synthetic endpoint.
+                        // The ALROTEC port is used as the device's source port on the synthetic endpoint.
                         response.AddResponse(new System.Net.IPEndPoint(System.Net.IPAddress.None, 0),
-                                             new System.Net.IPEndPoint(ipAddress, 25062),
+                                             new System.Net.IPEndPoint(ipAddress, AlrotecClient.DefaultPort),
                                              fakeResponse,
                                              (TimeSpan?)null,
                                              (DateTime?)null);
@@ -371,7 +371,7 @@ namespace LorvonorAlrotecProtocol
                         try
                         {
                             responses.Add(new AlrotecResponseFrame(new System.Net.IPEndPoint(System.Net.IPAddress.None, 0),
-                                                                 new System.Net.IPEndPoint(ipAddress, 25062),
+                                                                 new System.Net.IPEndPoint(ipAddress, AlrotecClient.DefaultPort),
                                                                  new AlrotecFrame(reader.ReadBytes((int) responseLength))));
                         }
                         catch

@@ -43,7 +43,7 @@ namespace WeldaVio
 		protected override bool ParseResponse2(IPEndPoint remoteEndPoint, byte[] data, out MoxaFrame protocolFrame)
 		{
 			// Shorter buffers cannot hold a full header and are dropped before parsing.
-			if (data != null && data.Length >= 20)
+			if (data != null && data.Length >= MoxaHeader.HeaderSize)
 			{
 				var frame = new MoxaFrame(data);
 				// Only replies are accepted, which carry function codes of 0x80 or above; the

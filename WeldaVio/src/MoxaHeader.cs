@@ -22,7 +22,7 @@ namespace WeldaVio
             { 
                 // A header with no APID, device ID or MAC is the short 8-byte form; Serialize
                 // writes exactly these bytes, so Size must stay in step with it.
-                return (APID == 0 && DeviceID == 0 && MacAddress.IsEmpty) ? 8 : HeaderSize;
+                return (APID == 0 && DeviceID == 0 && MacAddress.IsEmpty) ? MoxaConsts.FrameMinSize : HeaderSize;
             }
         }
 
