@@ -97,7 +97,7 @@ namespace DorsaNor
                             if (!isSupported)
                             {
                                 hartIpDevices.RemoveAt(i);
-                                OnDeviceLost(new LorvonorDeviceEventArgs((ILorvonorDevice)device));
+                                OnDeviceLost(new LorvonorDeviceEventArgs(device));
                             }
                         }
                     }
@@ -115,7 +115,7 @@ namespace DorsaNor
                             if (device.State != LorvonorDeviceState.Ready)
                             {
                                 hartIpDevices.RemoveAt(i);
-                                OnDeviceLost(new LorvonorDeviceEventArgs((ILorvonorDevice)device));
+                                OnDeviceLost(new LorvonorDeviceEventArgs(device));
                             }
                         }
                     }

@@ -152,7 +152,7 @@ namespace DorsaNor
                 Array.Reverse(bytes);
                 ushort commandNumber = BitConverter.ToUInt16(bytes, 0);
 
-                int responseSize = (int)stream.ReadByte();
+                int responseSize = stream.ReadByte();
                 stream.ReadByte();
                 // Overwritten by every block, so the status kept is the one from the last block.
                 FieldDeviceStatus = (FieldDeviceStatus)(byte)stream.ReadByte();

@@ -84,14 +84,14 @@ namespace EvlaDor
 					throw new Exception("Invalid length for CIP Identity Item. With given Product Name length at least " + (MinSize + productNameLength) + " bytes are required, but is " + length + "!");
 				}
 
-				byte[] productNameBytes = new byte[(int)productNameLength];
+				byte[] productNameBytes = new byte[productNameLength];
 				if (productNameLength > 0)
 				{
-					stream.Read(productNameBytes, 0, (int)productNameLength);
+					stream.Read(productNameBytes, 0, productNameLength);
 				}
 				Encoding latin1 = Encoding.GetEncoding("ISO-8859-1");
 				// Trailing whitespace is trimmed from the product name.
-				ProductName = latin1.GetString(productNameBytes, 0, (int)productNameLength).TrimEnd();
+				ProductName = latin1.GetString(productNameBytes, 0, productNameLength).TrimEnd();
 			}
 
 			{
