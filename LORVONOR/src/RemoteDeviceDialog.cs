@@ -114,9 +114,9 @@ namespace LORVONOR
 
                     // Caps the list at ten: after inserting an eleventh address at the front, the
                     // oldest one at index 10 is dropped.
-                    if(remoteSubnetIpMruList.Count>10)
+                    if(remoteSubnetIpMruList.Count>MainForm.LorvonorRemoteIpMruListMaxSize)
                     {
-                        remoteSubnetIpMruList.RemoveRange(10, remoteSubnetIpMruList.Count - 10);
+                        remoteSubnetIpMruList.RemoveRange(MainForm.LorvonorRemoteIpMruListMaxSize, remoteSubnetIpMruList.Count - MainForm.LorvonorRemoteIpMruListMaxSize);
                     }
                 }
             }

@@ -141,7 +141,7 @@ namespace LorvonorAlrotecProtocol
                             frame.ConvertToRegularResponse();
                         }
                             // Remove invalid responses
-                        if (frame.Frame.Header.PacketType != 0x0001 || frame.Frame.Header.Status != 0)
+                        if (frame.Frame.Header.PacketType != AlrotecFrame.PacketTypeResponse || frame.Frame.Header.Status != 0)
                         {
                             Log.Info(requester.Owner, string.Format("Received invalid response to a proxy " +
                                                                     "request (invalid packet type ({0}) or response " +

@@ -292,7 +292,7 @@ namespace LorvonorAlrotecProtocol
                         // The header is set up like a regular successful response (type 1, status
                         // 0), matching what the network proxy path delivers.
                         fakeResponse.Header.ProtocolVersion = new Version(); 
-                        fakeResponse.Header.PacketType = 1;
+                        fakeResponse.Header.PacketType = AlrotecFrame.PacketTypeResponse;
                         fakeResponse.Header.Status = 0;
 
                         AlrotecVarIPAddress ipVariable =
