@@ -1,4 +1,4 @@
-// Example: reads a HART device on a serial line with 001's HartMaster (1200 baud, 8 data bits, odd
+// Example: reads a HART device on a serial line with LORVINOR.FT.Communication.Hart's HartMaster (1200 baud, 8 data bits, odd
 // parity, 1 stop bit): command 0 to polling address 0, then command 20 to the long address it gave,
 // and prints the unique identifier and the long tag.
 //   HartMasterRead PORT      e.g. HartMasterRead /dev/ttyUSB0, or COM3 on Windows

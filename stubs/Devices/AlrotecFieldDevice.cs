@@ -1,5 +1,5 @@
 // Stand-in (not part of the program): an ALROTEC device on UDP 25062, in the frame format of part
-// 011 (described in AlrotecFrame.cs), answering from its own state: identity, network settings,
+// LORVINOR.FT.Communication.Alrotec (described in AlrotecFrame.cs), answering from its own state: identity, network settings,
 // tag, hostname, DNS, locate flag and logs. It takes a new address after it has answered, is
 // silent for a while when it reboots, restores its factory values on a reset, and streams a log
 // to the address and port it is told. With a relay address it also acts as a proxy device: it

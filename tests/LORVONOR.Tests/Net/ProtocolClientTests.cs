@@ -46,7 +46,7 @@ namespace LORVONOR.Tests.Net
         public void Dispose() { udp.Close(); }
     }
 
-    /// <summary>A client of the shape 005–007 write: text frames matched by their id.</summary>
+    /// <summary>A client of the shape EvlaDor, DorsaNor and WeldaVio write: text frames matched by their id.</summary>
     internal sealed class TextClient : SimpleProtocolClient<string>
     {
         private readonly ushort port;

@@ -11,7 +11,7 @@ namespace LORVONOR.Tests.Rest
 {
     public class RestClientTests : IDisposable
     {
-        /// <summary>An API on one base path, the way 008's APIs are built on RestApiBase.</summary>
+        /// <summary>An API on one base path, the way DrataZa's APIs are built on RestApiBase.</summary>
         private class Api : RestApiBase
         {
             public Api(RestClient client, string basePath) : base(client, basePath) { }
